@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Soomla.Store;
+using InternalGame;
+
+namespace MySoomlaStore
+{
+    /// <summary>
+    /// Same as clear-all but with the first flag false.
+    /// </summary>
+    class UISoomlaClearPacks : UIButton
+    {
+        protected override void ButtonAction()
+        {
+            base.ButtonAction();
+            MyStore.Clear(false, true);
+        }
+    }
+}

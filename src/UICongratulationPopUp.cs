@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Pop-up with only the base open and close behaviour.
+/// </summary>
+public class UICongratulationPopUp : UIBasePopUp {
+
+}
