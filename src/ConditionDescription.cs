@@ -1,5 +1,4 @@
 using System;
-using ExLib.Utils;
 using UnityEngine;
 /// <summary>
 /// Inspector data for one level goal, giving its icon, prefab, layout anchors and localized

@@ -4,7 +4,7 @@ using System;
 [Serializable]
 public class NotificationManager
 {
-    static Responce Responce = new Responce("<color=magenta>NotificationManager</color>.", true);
+    static Response Responce = new Response("<color=magenta>NotificationManager</color>.", true);
 
     /// <summary>
     /// When true, the rate dialogs are never shown again; the value is kept in a stored parameter.

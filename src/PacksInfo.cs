@@ -1,4 +1,3 @@
-using ExLib.Utils;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;

@@ -104,7 +104,7 @@ public class PlayerInput : SpriteBase
         player._StateAction += StateHandler;
 
         // Computes the radii right away instead of waiting for the first size change.
-        OrthographicSizeHandler(Camera.main.orthographicSize, true);
+        OrthographicSizeHandler(Camera.main.orthographicSize);
     }
 
     private void OnDisable()
@@ -217,7 +217,7 @@ public class PlayerInput : SpriteBase
     /// Matches the ring and radii to the camera zoom. Pixel treats values as pixels, ScreenRelative
     /// as fractions of screen width, and World as world units.
     /// </summary>
-    private void OrthographicSizeHandler(float orthographisSize, bool force = false)
+    private void OrthographicSizeHandler(float orthographisSize)
     {
         float scale = 0;
 

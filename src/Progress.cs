@@ -202,7 +202,7 @@ public class Progress : MonoBehaviour {
 	public List<PackProgress> packsProgress = new List<PackProgress>();
 
     #region Log 
-    public static Responce Response = new Responce("<b><color=teal>PROGRESS</color></b>.", true);
+    public static Response Response = new Response("<b><color=teal>PROGRESS</color></b>.", true);
     #endregion
 
     #region Events

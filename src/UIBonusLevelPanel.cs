@@ -35,7 +35,7 @@ public class UIBonusLevelPanel : MonoBehaviour {
         for (int i = 0; i < levels.Length; i++) {
             LevelProgress lp = Progress.GetProgress(packId, levels[i]);
 
-            if (lp.DayMode.State == LevelStatus.Closed) {
+            if (lp.DayMode.State == ModeState.Closed) {
                 roots[i].SetActive(true);
                 // The count comes from the slot index i, not from the level number.
                 texts[i].text = string.Format(format, Progress.MedalToUnlock[i]);

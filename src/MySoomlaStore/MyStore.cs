@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using FacebookSimpleJSON;
 using Soomla.Store;
 using UnityEngine;
 
@@ -87,7 +86,7 @@ namespace MySoomlaStore
                 return Inited && BillingState == BillingState.Supported && RefreshingState == RefreshingState.Finished;
             }
         }
-        private static readonly Responce responce = new Responce("<b><color=magenta>MYSTORE.</color></b>", true);
+        private static readonly Response responce = new Response("<b><color=magenta>MYSTORE.</color></b>", true);
         private static MyStoreData storeData;
         #region states
 

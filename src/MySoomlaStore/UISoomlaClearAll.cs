@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Soomla.Store;
-using InternalGame;
 
 namespace MySoomlaStore
 {

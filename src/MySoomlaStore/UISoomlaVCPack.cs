@@ -115,7 +115,7 @@ namespace MySoomlaStore
                 // The cast assumes a market purchase type. A pack bought with a virtual item would
                 // throw here.
                 string info = (Pack.PurchaseType as PurchaseWithMarket).MarketItem.MarketPriceAndCurrency;
-                RUBConverter.RemoveRuble(ref info);
+                info = RUBConverter.RemoveRuble(info);
                 _price.text = info;
                 Interactable = true;
             }

@@ -1,0 +1,180 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Level flow: the current pack and level, starting a level, its win or failure, leaving it, pausing, and the
+/// level's hint flag. Day mode is the only mode played.
+/// </summary>
+public static class GameController
+{
+    private static bool isPaused;
+
+    public static int? CurrPackId { get; private set; }
+    public static int? CurrLevelId { get; private set; }
+    public static LevelResult LastResult { get; private set; }
+    public static bool LevelIsHinted { get; private set; }
+
+    public static event Action<int?, int?> ActionUpdateCurrId;
+    public static event Action<int, int, bool> StartLevelAction;
+    public static event Action<int, int, bool, LevelResult> WinLevelAction;
+    public static event Action<int, int, bool, LevelResult> FailLevelAction;
+    public static event Action<int, int, bool, LevelResult> ForceReloadLevelAction;
+    public static event Action<bool> ActionLevelIsHinted;
+
+    public static PackInfo CurrPackInfo
+    {
+        get { return CurrPackId.HasValue ? PacksInfo.GetInfo(CurrPackId.Value) : null; }
+    }
+
+    public static PackProgress CurrPackProgress
+    {
+        get { return CurrPackId.HasValue ? Progress.GetProgress(CurrPackId.Value) : null; }
+    }
+
+    public static LevelInfo CurrLevelInfo
+    {
+        get { return CurrPackInfo != null && CurrLevelId.HasValue ? CurrPackInfo.GetInfo(CurrLevelId.Value) : null; }
+    }
+
+    public static LevelProgress CurrLevelProgress
+    {
+        get { return CurrPackId.HasValue && CurrLevelId.HasValue ? Progress.GetProgress(CurrPackId.Value, CurrLevelId.Value) : null; }
+    }
+
+    public static bool HaveNextLevel
+    {
+        get
+        {
+            int nextLevelId = 0;
+            bool nextIsDayMode = true;
+            return CurrPackId.HasValue && CurrLevelId.HasValue
+                && Progress.GetNextOpenedMode(CurrPackId.Value, CurrLevelId.Value, true, ref nextLevelId, ref nextIsDayMode);
+        }
+    }
+
+    /// <summary>
+    /// Chooses a pack; no level is current until one starts.
+    /// </summary>
+    public static void SetId(int id)
+    {
+        SetId(id, null);
+    }
+
+    /// <summary>
+    /// Loads the level's scene; the level time runs from that load.
+    /// </summary>
+    public static void Start(int packId, int levelId)
+    {
+        SetId(packId, levelId);
+        Pause(false);
+        LevelStatistic.Reset();
+        Application.LoadLevel(CurrLevelInfo.DayMode.SceneName);
+        if (StartLevelAction != null) StartLevelAction(packId, levelId, true);
+    }
+
+    /// <summary>
+    /// Records the result (a medal when every goal of the level is met) and shows the win screen.
+    /// </summary>
+    public static void WinLevel()
+    {
+        LevelResult result = CurrentResult();
+        bool isMedal = true;
+        foreach (var condition in CurrLevelInfo.DayMode.Conditions)
+        {
+            isMedal &= LevelStatistic.IsMet(condition);
+        }
+        LastResult = new LevelResult(result.StarCount, result.LevelTime, isMedal);
+        Progress.SetProgress(CurrPackId.Value, CurrLevelId.Value, true, LastResult.StarCount, LastResult.IsMedal);
+        if (WinLevelAction != null) WinLevelAction(CurrPackId.Value, CurrLevelId.Value, true, LastResult);
+        UIController.CurrState = UIState.GameWin;
+    }
+
+    public static void FailLevel()
+    {
+        if (FailLevelAction != null) FailLevelAction(CurrPackId.Value, CurrLevelId.Value, true, CurrentResult());
+    }
+
+    /// <summary>
+    /// force: the level is left unfinished (pause menu, restart pop-up), which is reported.
+    /// </summary>
+    public static void ReloadLevel(bool force = false)
+    {
+        Leave(force);
+        Start(CurrPackId.Value, CurrLevelId.Value);
+        UIController.CurrState = UIState.GameMenu;
+    }
+
+    public static void NextLevel(bool force = false)
+    {
+        int nextLevelId = 0;
+        bool nextIsDayMode = true;
+        if (Progress.GetNextOpenedMode(CurrPackId.Value, CurrLevelId.Value, true, ref nextLevelId, ref nextIsDayMode))
+        {
+            Leave(force);
+            Start(CurrPackId.Value, nextLevelId);
+            UIController.CurrState = UIState.GameMenu;
+        }
+    }
+
+    public static void OpenMenu(bool force)
+    {
+        Leave(force);
+        SetId(CurrPackId.Value, null);
+        UIController.CurrState = UIState.LevelMenu;
+    }
+
+    /// <summary>
+    /// Stops or resumes the game and shows the pause menu or the in-game menu.
+    /// </summary>
+    public static void Pause(bool value)
+    {
+        isPaused = value;
+        Time.timeScale = value ? 0 : 1;
+        UIGameMenu menu = UnityEngine.Object.FindObjectOfType<UIGameMenu>();
+        if (menu != null) menu.Pause(value);
+    }
+
+    /// <summary>
+    /// Stops the game behind a pop-up, or resumes it, unless the player paused it.
+    /// </summary>
+    public static void TryPause(bool value)
+    {
+        if (!isPaused) Time.timeScale = value ? 0 : 1;
+    }
+
+    public static void SetLevelHinted()
+    {
+        SetHinted(true);
+    }
+
+    public static void SetLevelUnhinted()
+    {
+        SetHinted(false);
+    }
+
+    private static void SetHinted(bool value)
+    {
+        LevelIsHinted = value;
+        if (ActionLevelIsHinted != null) ActionLevelIsHinted(value);
+    }
+
+    private static void SetId(int? packId, int? levelId)
+    {
+        CurrPackId = packId;
+        CurrLevelId = levelId;
+        if (ActionUpdateCurrId != null) ActionUpdateCurrId(packId, levelId);
+    }
+
+    private static void Leave(bool force)
+    {
+        Pause(false);
+        if (force && ForceReloadLevelAction != null) ForceReloadLevelAction(CurrPackId.Value, CurrLevelId.Value, true, CurrentResult());
+    }
+
+    private static LevelResult CurrentResult()
+    {
+        float time = Time.timeSinceLevelLoad;
+        LevelStatistic.Set(ConditionType.time, (int)time);
+        return new LevelResult(LevelStatistic.Get(ConditionType.star), time, false);
+    }
+}

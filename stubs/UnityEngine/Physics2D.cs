@@ -1,0 +1,197 @@
+// Stand-in for the Unity engine API (UnityEngine): 2D physics types. Nothing is simulated: bodies and colliders hold state,
+// casts report no hit, and collisions are sent by the host as messages. Plain; not the real engine.
+using System;
+
+namespace UnityEngine
+{
+    public enum ForceMode2D
+    {
+        Force,
+        Impulse
+    }
+
+    public static class Physics2D
+    {
+        public static Vector2 gravity = new Vector2(0f, -9.81f);
+        public const int DefaultRaycastLayers = -5;
+
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { return default(RaycastHit2D); }
+        public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers) { return default(RaycastHit2D); }
+        public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { return default(RaycastHit2D); }
+        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers) { return null; }
+        public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) { return null; }
+        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) { return new Collider2D[0]; }
+    }
+
+    /// <summary>A cast result; with no physics it is always a miss (null collider, false).</summary>
+    public struct RaycastHit2D
+    {
+        public Vector2 point { get; set; }
+        public Vector2 normal { get; set; }
+        public float distance { get; set; }
+        public float fraction { get; set; }
+        public Collider2D collider { get; set; }
+        public Transform transform { get { return collider != null ? collider.transform : null; } }
+        public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
+
+        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
+    }
+
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity { get; set; }
+        public float angularVelocity { get; set; }
+        public float mass { get; set; } = 1f;
+        public float drag { get; set; }
+        public float angularDrag { get; set; } = 0.05f;
+        public float gravityScale { get; set; } = 1f;
+        public bool isKinematic { get; set; }
+        public bool fixedAngle { get; set; }
+        public bool simulated { get; set; } = true;
+
+        public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
+        public float rotation { get { return transform.eulerAngles.z; } set { transform.eulerAngles = new Vector3(0f, 0f, value); } }
+
+        /// <summary>Impulse changes velocity by force/mass; Force by force/mass over one fixed step.</summary>
+        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        {
+            velocity += force / mass * (mode == ForceMode2D.Impulse ? 1f : Time.fixedDeltaTime);
+        }
+
+        public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
+        {
+            angularVelocity += torque / mass * (mode == ForceMode2D.Impulse ? 1f : Time.fixedDeltaTime) * Mathf.Rad2Deg;
+        }
+
+        public void MovePosition(Vector2 target) { position = target; }
+        public void MoveRotation(float angle) { rotation = angle; }
+        public void Sleep() { }
+        public void WakeUp() { }
+        public bool IsSleeping() { return false; }
+        public bool IsAwake() { return true; }
+    }
+
+    public class PhysicsMaterial2D : Object
+    {
+        public float bounciness { get; set; }
+        public float friction { get; set; } = 0.4f;
+
+        public PhysicsMaterial2D()
+        {
+        }
+
+        public PhysicsMaterial2D(string name)
+        {
+            this.name = name;
+        }
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger { get; set; }
+        public PhysicsMaterial2D sharedMaterial { get; set; }
+        public Vector2 offset { get; set; }
+        public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
+
+        /// <summary>World-space bounds from the transform (axis aligned, rotation ignored).</summary>
+        public Bounds bounds
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                Vector2 size = LocalSize();
+                Vector3 centre = transform.TransformPoint(offset + LocalCentre());
+                return new Bounds(centre, new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0f));
+            }
+        }
+
+        internal virtual Vector2 LocalSize() { return Vector2.zero; }
+        internal virtual Vector2 LocalCentre() { return Vector2.zero; }
+
+        public bool OverlapPoint(Vector2 point) { return bounds.Contains(new Vector3(point.x, point.y, bounds.center.z)); }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size { get; set; } = Vector2.one;
+
+        internal override Vector2 LocalSize() { return size; }
+    }
+
+    public class CircleCollider2D : Collider2D
+    {
+        public float radius { get; set; } = 0.5f;
+
+        internal override Vector2 LocalSize() { return new Vector2(radius * 2f, radius * 2f); }
+    }
+
+    public class PolygonCollider2D : Collider2D
+    {
+        Vector2[][] paths = { new[] { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) } };
+
+        public Vector2[] points { get { return GetPath(0); } set { SetPath(0, value); } }
+        public int pathCount { get { return paths.Length; } set { Array.Resize(ref paths, value); } }
+
+        public Vector2[] GetPath(int index) { return (Vector2[])(paths[index] ?? new Vector2[0]).Clone(); }
+        public void SetPath(int index, Vector2[] points) { paths[index] = (Vector2[])points.Clone(); }
+
+        internal override Vector2 LocalSize() { Bounds b = PathBounds(); return b.size; }
+        internal override Vector2 LocalCentre() { return PathBounds().center; }
+
+        Bounds PathBounds()
+        {
+            Vector2[] p = GetPath(0);
+            if (p.Length == 0)
+            {
+                return new Bounds();
+            }
+            var b = new Bounds(p[0], Vector3.zero);
+            foreach (Vector2 v in p)
+            {
+                b.Encapsulate(v);
+            }
+            return b;
+        }
+    }
+
+    public class EdgeCollider2D : Collider2D
+    {
+        public Vector2[] points { get; set; } = new Vector2[0];
+    }
+
+    public struct ContactPoint2D
+    {
+        public Vector2 point { get; private set; }
+        public Vector2 normal { get; private set; }
+        public Collider2D collider { get; private set; }
+        public Collider2D otherCollider { get; private set; }
+
+        public ContactPoint2D(Vector2 point, Vector2 normal, Collider2D collider = null, Collider2D otherCollider = null)
+        {
+            this.point = point;
+            this.normal = normal;
+            this.collider = collider;
+            this.otherCollider = otherCollider;
+        }
+    }
+
+    /// <summary>Built by the host and sent with go.SendMessage("OnCollisionEnter2D", collision).</summary>
+    public class Collision2D
+    {
+        public GameObject gameObject { get; private set; }
+        public Vector2 relativeVelocity { get; private set; }
+        public ContactPoint2D[] contacts { get; private set; }
+        public Collider2D collider { get { return gameObject != null ? gameObject.GetComponent<Collider2D>() : null; } }
+        public Rigidbody2D rigidbody { get { return gameObject != null ? gameObject.GetComponent<Rigidbody2D>() : null; } }
+        public Transform transform { get { return gameObject != null ? gameObject.transform : null; } }
+        public bool enabled { get { return true; } }
+
+        /// <param name="other">The object hit (the one the receiver collided with).</param>
+        public Collision2D(GameObject other, Vector2 relativeVelocity, params ContactPoint2D[] contacts)
+        {
+            gameObject = other;
+            this.relativeVelocity = relativeVelocity;
+            this.contacts = contacts ?? new ContactPoint2D[0];
+        }
+    }
+}
