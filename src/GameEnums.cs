@@ -28,10 +28,11 @@ public enum ModeState
 }
 
 /// <summary>
-/// Boosts a mode may list; none are defined yet.
+/// Boosts a mode may list; no boost is defined yet.
 /// </summary>
 public enum BoostType
 {
+    None
 }
 
 public enum UIState

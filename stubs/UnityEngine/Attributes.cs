@@ -20,65 +20,45 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class HeaderAttribute : PropertyAttribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
         }
     }
 
     public sealed class TooltipAttribute : PropertyAttribute
     {
-        public readonly string tooltip;
-
         public TooltipAttribute(string tooltip)
         {
-            this.tooltip = tooltip;
         }
     }
 
     public sealed class RangeAttribute : PropertyAttribute
     {
-        public readonly float min;
-        public readonly float max;
-
         public RangeAttribute(float min, float max)
         {
-            this.min = min;
-            this.max = max;
         }
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class SpaceAttribute : PropertyAttribute
     {
-        public readonly float height;
-
         public SpaceAttribute(float height = 8f)
         {
-            this.height = height;
         }
     }
 
     public sealed class MultilineAttribute : PropertyAttribute
     {
-        public readonly int lines;
-
         public MultilineAttribute(int lines = 3)
         {
-            this.lines = lines;
         }
     }
 
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class ContextMenu : Attribute
     {
-        public readonly string menuItem;
-
         public ContextMenu(string itemName)
         {
-            menuItem = itemName;
         }
     }
 
@@ -102,18 +82,10 @@ namespace UnityEngine
         public Type m_Type1;
         public Type m_Type2;
 
-        public RequireComponent(Type requiredComponent)
+        public RequireComponent(Type requiredComponent, Type requiredComponent2 = null, Type requiredComponent3 = null)
         {
             m_Type0 = requiredComponent;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent)
-        {
             m_Type1 = requiredComponent2;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2)
-        {
             m_Type2 = requiredComponent3;
         }
     }
@@ -125,11 +97,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class SelectionBaseAttribute : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class DisallowMultipleComponent : Attribute
     {
     }
 
@@ -177,47 +144,9 @@ namespace UnityEngine
 
     public enum SystemLanguage
     {
-        Afrikaans,
-        Arabic,
-        Basque,
-        Belarusian,
-        Bulgarian,
-        Catalan,
-        Chinese,
-        Czech,
-        Danish,
-        Dutch,
-        English,
-        Estonian,
-        Faroese,
-        Finnish,
-        French,
-        German,
-        Greek,
-        Hebrew,
-        Hugarian,
-        Icelandic,
-        Indonesian,
-        Italian,
-        Japanese,
-        Korean,
-        Latvian,
-        Lithuanian,
-        Norwegian,
-        Polish,
-        Portuguese,
-        Romanian,
-        Russian,
-        SerboCroatian,
-        Slovak,
-        Slovenian,
-        Spanish,
-        Swedish,
-        Thai,
-        Turkish,
-        Ukrainian,
-        Vietnamese,
-        Unknown,
-        Hungarian = Hugarian
+        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
+        Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
+        Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
+        Ukrainian, Vietnamese, Unknown, Hungarian = Hugarian
     }
 }

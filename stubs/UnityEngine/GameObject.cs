@@ -39,8 +39,6 @@ namespace UnityEngine
         public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
-        public bool CompareTag(string value) { return tag == value; }
-
         internal void Attach(Component c)
         {
             c.go = this;
@@ -103,7 +101,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
         public Component[] GetComponents(Type type) { return components.FindAll(type.IsInstanceOfType).ToArray(); }
-        public T[] GetComponents<T>() { return components.FindAll(c => c is T).ConvertAll(c => (T)(object)c).ToArray(); }
 
         public Component GetComponentInChildren(Type type, bool includeInactive = false)
         {
@@ -162,9 +159,13 @@ namespace UnityEngine
             }
             bool was = activeInHierarchy;
             active = value;
-            if (was != activeInHierarchy)
+            if (was && !value)
             {
-                Host.ActiveChanged(this, !was);
+                Host.Deactivate(this, true);
+            }
+            else if (activeInHierarchy)
+            {
+                Host.Activate(this);
             }
         }
 
@@ -187,32 +188,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
         }
-
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
-        public static GameObject Find(string name)
-        {
-            foreach (Object o in Host.FindObjects(typeof(GameObject)))
-            {
-                if (o.name == name)
-                {
-                    return (GameObject)o;
-                }
-            }
-            return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (Object o in Host.FindObjects(typeof(GameObject)))
-            {
-                if (((GameObject)o).tag == tag)
-                {
-                    return (GameObject)o;
-                }
-            }
-            return null;
-        }
     }
 
     public class Component : Object
@@ -229,11 +204,9 @@ namespace UnityEngine
         internal override string GetName() { return go != null ? go.name : base.GetName(); }
         internal override void SetName(string value) { if (go != null) go.name = value; else base.SetName(value); }
 
-        public bool CompareTag(string value) { return go.tag == value; }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component[] GetComponents(Type type) { return go.GetComponents(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public Component GetComponentInChildren(Type type, bool includeInactive = false) { return go.GetComponentInChildren(type, includeInactive); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return go.GetComponentsInChildren(type, includeInactive); }
@@ -241,7 +214,6 @@ namespace UnityEngine
         public Component GetComponentInParent(Type type) { return go.GetComponentInParent(type); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
-        public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, null, options); }
     }
 
     public class Behaviour : Component
@@ -272,8 +244,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled { get { return isEnabled && go != null && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -281,10 +251,6 @@ namespace UnityEngine
         internal bool awoken;
         internal bool started;
         internal bool live;
-
-        public bool useGUILayout { get; set; } = true;
-
-        public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine, null); }
 
@@ -304,11 +270,8 @@ namespace UnityEngine
         public void StopAllCoroutines() { Host.StopCoroutines(this, c => true); }
 
         /// <summary>Calls the named method after time seconds of scaled time.</summary>
-        public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
+        public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Invocation { target = this, method = methodName, time = Time.time + time }); }
         public void CancelInvoke() { Host.invokes.RemoveAll(i => ReferenceEquals(i.target, this)); }
         public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => ReferenceEquals(i.target, this) && i.method == methodName); }
-        public bool IsInvoking() { return Host.invokes.Exists(i => ReferenceEquals(i.target, this)); }
-        public bool IsInvoking(string methodName) { return Host.invokes.Exists(i => ReferenceEquals(i.target, this) && i.method == methodName); }
     }
 }

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine API (UnityEngine): the player loop. Host is stand-in only (no such class in Unity): the program
-// that plays Unity's part drives frames, scenes, pointer input and app events through it. Plain; not the real engine.
+// Stand-in for the Unity engine API (UnityEngine): the player loop. Host is stand-in only (no such class in Unity): the program that plays Unity's part drives frames, scenes, pointer input and app events through it. Plain; not the real engine.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,14 +14,13 @@ namespace UnityEngine
             public MonoBehaviour target;
             public string method;
             public float time;
-            public float repeat;
         }
 
         static readonly List<GameObject> gameObjects = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
-        static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
+        static readonly Dictionary<(Type, string), (MethodInfo method, Type parameter)[]> methods = new Dictionary<(Type, string), (MethodInfo, Type)[]>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         internal static string pendingScene;
         internal static bool inFixedUpdate;
@@ -88,7 +86,6 @@ namespace UnityEngine
             Time.frameCount++;
             Time.unscaledDeltaTime = FrameStep;
             Time.realtimeSinceStartup += FrameStep;
-            Time.unscaledTime += FrameStep;
             Time.deltaTimeScaled = FrameStep * Time.timeScale;
             Time.time += Time.deltaTimeScaled;
 
@@ -141,7 +138,7 @@ namespace UnityEngine
             Application.loadedLevelName = "";
             Screen.width = 1280;
             Screen.height = 720;
-            Input.Reset();
+            Input.mousePosition = Vector3.zero;
             PlayerPrefs.Reload();
         }
 
@@ -151,20 +148,20 @@ namespace UnityEngine
         /// <summary>Pointer pressed on a sprite's collider: OnMouseDown to the target.</summary>
         public static void MouseDown(GameObject target, Vector3 screenPosition)
         {
-            Input.Press(screenPosition, true);
+            Input.mousePosition = screenPosition;
             target?.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
         }
 
         public static void MouseDrag(GameObject target, Vector3 screenPosition)
         {
-            Input.Move(screenPosition);
+            Input.mousePosition = screenPosition;
             target?.SendMessage("OnMouseDrag", null, SendMessageOptions.DontRequireReceiver);
         }
 
         /// <summary>Pointer released: OnMouseUp, then OnMouseUpAsButton when released over the same collider.</summary>
         public static void MouseUp(GameObject target, Vector3 screenPosition, bool asButton = true)
         {
-            Input.Press(screenPosition, false);
+            Input.mousePosition = screenPosition;
             target?.SendMessage("OnMouseUp", null, SendMessageOptions.DontRequireReceiver);
             if (asButton)
             {
@@ -233,18 +230,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void ActiveChanged(GameObject go, bool nowActive)
-        {
-            if (nowActive)
-            {
-                Activate(go);
-            }
-            else
-            {
-                Deactivate(go, true);
-            }
-        }
-
         /// <summary>Awake/OnEnable down a hierarchy that just became active.</summary>
         internal static void Activate(GameObject go)
         {
@@ -265,7 +250,7 @@ namespace UnityEngine
         }
 
         /// <summary>OnDisable down a hierarchy that is no longer active; its coroutines stop.</summary>
-        static void Deactivate(GameObject go, bool root)
+        internal static void Deactivate(GameObject go, bool root)
         {
             if (!root && !go.active)
             {
@@ -431,19 +416,21 @@ namespace UnityEngine
             }
         }
 
-        static MethodInfo[] Methods(Type type, string name)
+        /// <summary>Methods of that name taking at most one parameter (null when none), most derived first, private ones included.</summary>
+        static (MethodInfo method, Type parameter)[] Methods(Type type, string name)
         {
             var key = (type, name);
-            if (!methods.TryGetValue(key, out MethodInfo[] found))
+            if (!methods.TryGetValue(key, out var found))
             {
-                var list = new List<MethodInfo>();
+                var list = new List<(MethodInfo, Type)>();
                 for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 {
                     foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length <= 1)
+                        ParameterInfo[] p = m.GetParameters();
+                        if (m.Name == name && !m.IsGenericMethodDefinition && p.Length <= 1)
                         {
-                            list.Add(m);
+                            list.Add((m, p.Length == 1 ? p[0].ParameterType : null));
                         }
                     }
                 }
@@ -465,19 +452,25 @@ namespace UnityEngine
 
         internal static object Call(MonoBehaviour mb, string name, object arg, bool hasArg, out bool found)
         {
-            MethodInfo[] candidates = Methods(mb.GetType(), name);
-            MethodInfo m = Array.Find(candidates, c => c.GetParameters().Length == 1 && hasArg && c.GetParameters()[0].ParameterType.IsInstanceOfType(arg))
-                ?? Array.Find(candidates, c => c.GetParameters().Length == 0)
-                ?? Array.Find(candidates, c => c.GetParameters().Length == 1 && !hasArg);
-            found = m != null;
-            if (m == null)
+            var candidates = Methods(mb.GetType(), name);
+            found = candidates.Length > 0;
+            if (!found)
             {
                 return null;
             }
-            object[] args = m.GetParameters().Length == 0 ? null : new[] { hasArg ? arg : Default(m.GetParameters()[0].ParameterType) };
+            var m = Array.Find(candidates, c => hasArg && c.parameter != null && c.parameter.IsInstanceOfType(arg));
+            if (m.method == null)
+            {
+                m = Array.Find(candidates, c => c.parameter == null);
+            }
+            if (m.method == null)
+            {
+                m = candidates[0];
+            }
+            object[] args = m.parameter == null ? null : new[] { hasArg && m.parameter.IsInstanceOfType(arg) ? arg : Default(m.parameter) };
             try
             {
-                return m.Invoke(mb, args);
+                return m.method.Invoke(mb, args);
             }
             catch (TargetInvocationException e)
             {
@@ -508,11 +501,6 @@ namespace UnityEngine
 
         // ---- invokes and coroutines ----
 
-        internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
-        {
-            invokes.Add(new Invocation { target = mb, method = method, time = Time.time + time, repeat = repeat });
-        }
-
         static void RunInvokes()
         {
             foreach (Invocation i in invokes.ToArray())
@@ -521,17 +509,9 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (i.repeat > 0f)
-                {
-                    i.time += i.repeat;
-                }
-                else
-                {
-                    invokes.Remove(i);
-                }
+                invokes.Remove(i);
                 if (i.target.isDestroyed || !i.target.go.activeInHierarchy)
                 {
-                    invokes.Remove(i);
                     continue;
                 }
                 Call(i.target, i.method, null, false, out bool found);
@@ -694,14 +674,13 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
         public static float realtimeSinceStartup { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
 
         internal static void Reset()
         {
-            time = deltaTimeScaled = levelLoadTime = realtimeSinceStartup = unscaledTime = unscaledDeltaTime = 0f;
+            time = deltaTimeScaled = levelLoadTime = realtimeSinceStartup = unscaledDeltaTime = 0f;
             fixedDeltaTime = 0.02f;
             timeScale = 1f;
             frameCount = 0;
@@ -714,41 +693,9 @@ namespace UnityEngine
         public static int height { get; internal set; } = 720;
     }
 
-    /// <summary>The pointer as set by Host.MouseDown/MouseDrag/MouseUp; Down/Up hold through the frame that follows.</summary>
+    /// <summary>The pointer position set by Host.MouseDown/MouseDrag/MouseUp.</summary>
     public static class Input
     {
-        static bool held;
-        static int downFrame = -1;
-        static int upFrame = -1;
-
-        public static Vector3 mousePosition { get; private set; }
-        public static int touchCount { get { return 0; } }
-
-        public static bool GetMouseButton(int button) { return button == 0 && held; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && (downFrame == Time.frameCount || downFrame == Time.frameCount + 1); }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && (upFrame == Time.frameCount || upFrame == Time.frameCount + 1); }
-
-        internal static void Move(Vector3 position) { mousePosition = position; }
-
-        internal static void Press(Vector3 position, bool down)
-        {
-            mousePosition = position;
-            held = down;
-            if (down)
-            {
-                downFrame = Time.frameCount + 1;
-            }
-            else
-            {
-                upFrame = Time.frameCount + 1;
-            }
-        }
-
-        internal static void Reset()
-        {
-            held = false;
-            downFrame = upFrame = -1;
-            mousePosition = Vector3.zero;
-        }
+        public static Vector3 mousePosition { get; internal set; }
     }
 }

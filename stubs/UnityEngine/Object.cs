@@ -23,8 +23,6 @@ namespace UnityEngine
 
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() { return RuntimeHelpers.GetHashCode(this); }
-
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.isDestroyed; }
 
         /// <summary>A destroyed object compares equal to null, as in Unity.</summary>
@@ -152,7 +150,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    if (!engine && ((f.Attributes & FieldAttributes.NotSerialized) != 0 || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || !Serializable(f.FieldType, 0)))
+                    if (!engine && (f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || !Serializable(f.FieldType, 0)))
                     {
                         continue;
                     }

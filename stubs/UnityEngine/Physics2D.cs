@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine API (UnityEngine): 2D physics types. Nothing is simulated: bodies and colliders hold state,
-// casts report no hit, and collisions are sent by the host as messages. Plain; not the real engine.
+// Stand-in for the Unity engine API (UnityEngine): 2D physics types. Nothing is simulated: bodies and colliders hold state, casts report no hit, and collisions are sent by the host as messages. Plain; not the real engine.
 using System;
 
 namespace UnityEngine
@@ -13,14 +12,9 @@ namespace UnityEngine
     public static class Physics2D
     {
         public static Vector2 gravity = new Vector2(0f, -9.81f);
-        public const int DefaultRaycastLayers = -5;
 
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { return default(RaycastHit2D); }
-        public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers) { return default(RaycastHit2D); }
-        public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { return default(RaycastHit2D); }
-        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers) { return null; }
-        public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) { return null; }
-        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) { return new Collider2D[0]; }
+        public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = -5) { return default(RaycastHit2D); }
+        public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = -5) { return default(RaycastHit2D); }
     }
 
     /// <summary>A cast result; with no physics it is always a miss (null collider, false).</summary>
@@ -31,8 +25,7 @@ namespace UnityEngine
         public float distance { get; set; }
         public float fraction { get; set; }
         public Collider2D collider { get; set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
+        public Rigidbody2D rigidbody { get { return collider != null ? collider.GetComponentInParent<Rigidbody2D>() : null; } }
 
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
@@ -44,13 +37,9 @@ namespace UnityEngine
         public float mass { get; set; } = 1f;
         public float drag { get; set; }
         public float angularDrag { get; set; } = 0.05f;
-        public float gravityScale { get; set; } = 1f;
         public bool isKinematic { get; set; }
-        public bool fixedAngle { get; set; }
-        public bool simulated { get; set; } = true;
 
         public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
-        public float rotation { get { return transform.eulerAngles.z; } set { transform.eulerAngles = new Vector3(0f, 0f, value); } }
 
         /// <summary>Impulse changes velocity by force/mass; Force by force/mass over one fixed step.</summary>
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
@@ -58,17 +47,7 @@ namespace UnityEngine
             velocity += force / mass * (mode == ForceMode2D.Impulse ? 1f : Time.fixedDeltaTime);
         }
 
-        public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
-        {
-            angularVelocity += torque / mass * (mode == ForceMode2D.Impulse ? 1f : Time.fixedDeltaTime) * Mathf.Rad2Deg;
-        }
-
         public void MovePosition(Vector2 target) { position = target; }
-        public void MoveRotation(float angle) { rotation = angle; }
-        public void Sleep() { }
-        public void WakeUp() { }
-        public bool IsSleeping() { return false; }
-        public bool IsAwake() { return true; }
     }
 
     public class PhysicsMaterial2D : Object
@@ -90,8 +69,6 @@ namespace UnityEngine
     {
         public bool isTrigger { get; set; }
         public PhysicsMaterial2D sharedMaterial { get; set; }
-        public Vector2 offset { get; set; }
-        public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
 
         /// <summary>World-space bounds from the transform (axis aligned, rotation ignored).</summary>
         public Bounds bounds
@@ -100,15 +77,13 @@ namespace UnityEngine
             {
                 Vector3 s = transform.lossyScale;
                 Vector2 size = LocalSize();
-                Vector3 centre = transform.TransformPoint(offset + LocalCentre());
+                Vector3 centre = transform.TransformPoint(LocalCentre());
                 return new Bounds(centre, new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0f));
             }
         }
 
         internal virtual Vector2 LocalSize() { return Vector2.zero; }
         internal virtual Vector2 LocalCentre() { return Vector2.zero; }
-
-        public bool OverlapPoint(Vector2 point) { return bounds.Contains(new Vector3(point.x, point.y, bounds.center.z)); }
     }
 
     public class BoxCollider2D : Collider2D
@@ -118,45 +93,22 @@ namespace UnityEngine
         internal override Vector2 LocalSize() { return size; }
     }
 
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius { get; set; } = 0.5f;
-
-        internal override Vector2 LocalSize() { return new Vector2(radius * 2f, radius * 2f); }
-    }
-
     public class PolygonCollider2D : Collider2D
     {
-        Vector2[][] paths = { new[] { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) } };
+        public Vector2[] points { get; set; } = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
 
-        public Vector2[] points { get { return GetPath(0); } set { SetPath(0, value); } }
-        public int pathCount { get { return paths.Length; } set { Array.Resize(ref paths, value); } }
-
-        public Vector2[] GetPath(int index) { return (Vector2[])(paths[index] ?? new Vector2[0]).Clone(); }
-        public void SetPath(int index, Vector2[] points) { paths[index] = (Vector2[])points.Clone(); }
-
-        internal override Vector2 LocalSize() { Bounds b = PathBounds(); return b.size; }
+        internal override Vector2 LocalSize() { return PathBounds().size; }
         internal override Vector2 LocalCentre() { return PathBounds().center; }
 
         Bounds PathBounds()
         {
-            Vector2[] p = GetPath(0);
-            if (p.Length == 0)
-            {
-                return new Bounds();
-            }
-            var b = new Bounds(p[0], Vector3.zero);
-            foreach (Vector2 v in p)
+            var b = new Bounds(points.Length > 0 ? points[0] : Vector2.zero, Vector3.zero);
+            foreach (Vector2 v in points)
             {
                 b.Encapsulate(v);
             }
             return b;
         }
-    }
-
-    public class EdgeCollider2D : Collider2D
-    {
-        public Vector2[] points { get; set; } = new Vector2[0];
     }
 
     public struct ContactPoint2D
@@ -184,7 +136,6 @@ namespace UnityEngine
         public Collider2D collider { get { return gameObject != null ? gameObject.GetComponent<Collider2D>() : null; } }
         public Rigidbody2D rigidbody { get { return gameObject != null ? gameObject.GetComponent<Rigidbody2D>() : null; } }
         public Transform transform { get { return gameObject != null ? gameObject.transform : null; } }
-        public bool enabled { get { return true; } }
 
         /// <param name="other">The object hit (the one the receiver collided with).</param>
         public Collision2D(GameObject other, Vector2 relativeVelocity, params ContactPoint2D[] contacts)

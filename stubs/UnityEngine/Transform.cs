@@ -4,12 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World,
-        Self
-    }
-
     public class Transform : Component, IEnumerable
     {
         Vector3 localPos;
@@ -58,21 +52,7 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
 
         public Transform GetChild(int index) { return children[index]; }
-        public int GetSiblingIndex() { return parentTransform != null ? parentTransform.children.IndexOf(this) : 0; }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (parentTransform != null)
-            {
-                List<Transform> list = parentTransform.children;
-                list.Remove(this);
-                list.Insert(Mathf.Clamp(index, 0, list.Count), this);
-            }
-        }
-
-        public bool IsChildOf(Transform other)
+        bool IsChildOf(Transform other)
         {
             for (Transform t = this; t != null; t = t.parentTransform)
             {
@@ -121,9 +101,13 @@ namespace UnityEngine
                 localScl = new Vector3(Div(s.x, ps.x), Div(s.y, ps.y), Div(s.z, ps.z));
             }
             Changed();
-            if (wasActive != go.activeInHierarchy)
+            if (wasActive && !go.activeInHierarchy)
             {
-                Host.ActiveChanged(go, !wasActive);
+                Host.Deactivate(go, true);
+            }
+            else if (!wasActive && go.activeInHierarchy)
+            {
+                Host.Activate(go);
             }
         }
 
@@ -142,8 +126,6 @@ namespace UnityEngine
             return parentTransform != null ? parentTransform.TransformPoint(v) : v;
         }
 
-        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
-
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 v = parentTransform != null ? parentTransform.InverseTransformPoint(p) : p;
@@ -151,45 +133,7 @@ namespace UnityEngine
             return new Vector3(Div(v.x, localScl.x), Div(v.y, localScl.y), Div(v.z, localScl.z));
         }
 
-        public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-        public Vector3 TransformVector(Vector3 v) { return TransformPoint(v) - TransformPoint(Vector3.zero); }
-        public Vector3 InverseTransformVector(Vector3 v) { return InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero); }
-
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-        {
-            position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-        }
-
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) { Translate(new Vector3(x, y, z), relativeTo); }
-
-        public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
-        {
-            Quaternion q = Quaternion.Euler(eulerAngles);
-            if (relativeTo == Space.Self)
-            {
-                localRotation = localRot * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
-        }
-
-        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) { Rotate(new Vector3(x, y, z), relativeTo); }
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-        {
-            if (relativeTo == Space.Self)
-            {
-                localRotation = localRot * Quaternion.AngleAxis(angle, axis);
-            }
-            else
-            {
-                rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-            }
-        }
 
         internal void Changed()
         {
@@ -240,14 +184,6 @@ namespace UnityEngine
         {
             Horizontal,
             Vertical
-        }
-
-        public enum Edge
-        {
-            Left,
-            Right,
-            Top,
-            Bottom
         }
 
         public Vector2 anchorMin = new Vector2(0.5f, 0.5f);

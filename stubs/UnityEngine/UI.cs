@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine API (UnityEngine.Events, UnityEngine.EventSystems, UnityEngine.UI): uGUI components that hold
-// state and raise their events; no layout, rendering or input routing. Plain; not the real engine.
+// Stand-in for the Unity engine API (UnityEngine.Events, UnityEngine.EventSystems, UnityEngine.UI): uGUI components that hold state and raise their events; no layout, rendering or input routing. Plain; not the real engine.
 using System;
 using System.Collections.Generic;
 
@@ -11,8 +10,6 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEventBase
     {
-        /// <summary>Number of listeners added at run time (the stand-in keeps no persistent ones).</summary>
-        public int GetPersistentEventCount() { return 0; }
     }
 
     [Serializable]
@@ -69,11 +66,7 @@ namespace UnityEngine.EventSystems
     {
         protected virtual void Awake() { }
         protected virtual void OnEnable() { }
-        protected virtual void Start() { }
         protected virtual void OnDisable() { }
-        protected virtual void OnDestroy() { }
-
-        public virtual bool IsActive() { return isActiveAndEnabled; }
     }
 }
 
@@ -87,8 +80,6 @@ namespace UnityEngine.UI
         [SerializeField] Color m_Color = Color.white;
 
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-        public bool raycastTarget { get; set; } = true;
-        public RectTransform rectTransform { get { return (RectTransform)transform; } }
     }
 
     public abstract class MaskableGraphic : Graphic
@@ -100,25 +91,13 @@ namespace UnityEngine.UI
         [SerializeField] string m_Text = "";
 
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-        public Font font { get; set; }
         public int fontSize { get; set; } = 14;
         public int resizeTextMaxSize { get; set; } = 40;
-        public TextAnchor alignment { get; set; }
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type
-        {
-            Simple,
-            Sliced,
-            Tiled,
-            Filled
-        }
-
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get; set; }
-        public Type type { get; set; }
         public bool preserveAspect { get; set; }
         public float fillAmount { get; set; } = 1f;
     }
@@ -126,11 +105,7 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
-        public Graphic targetGraphic { get; set; }
-
-        public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
-
-        public virtual bool IsInteractable() { return interactable; }
+        public Image image { get; set; }
     }
 
     public class Button : Selectable
@@ -141,22 +116,6 @@ namespace UnityEngine.UI
         }
 
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-
-        /// <summary>For the host: a click as the event system would deliver it (only when active and interactable).</summary>
-        public void Click()
-        {
-            if (IsActive() && IsInteractable())
-            {
-                onClick.Invoke();
-            }
-        }
-    }
-
-    public class ToggleGroup : UIBehaviour
-    {
-        internal readonly List<Toggle> toggles = new List<Toggle>();
-
-        public bool allowSwitchOff { get; set; }
     }
 
     public class Toggle : Selectable
@@ -167,11 +126,10 @@ namespace UnityEngine.UI
         }
 
         bool on;
-        ToggleGroup toggleGroup;
 
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
 
-        /// <summary>Setting a new value raises onValueChanged; in a group, turning one on turns the others off.</summary>
+        /// <summary>Setting a new value raises onValueChanged.</summary>
         public bool isOn
         {
             get { return on; }
@@ -182,62 +140,16 @@ namespace UnityEngine.UI
                     return;
                 }
                 on = value;
-                if (on && toggleGroup != null && !toggleGroup.allowSwitchOff)
-                {
-                    foreach (Toggle t in toggleGroup.toggles.ToArray())
-                    {
-                        if (t != this)
-                        {
-                            t.isOn = false;
-                        }
-                    }
-                }
                 onValueChanged.Invoke(on);
-            }
-        }
-
-        public ToggleGroup group
-        {
-            get { return toggleGroup; }
-            set
-            {
-                toggleGroup?.toggles.Remove(this);
-                toggleGroup = value;
-                toggleGroup?.toggles.Add(this);
             }
         }
     }
 
     public class InputField : Selectable
     {
-        [Serializable]
-        public class OnChangeEvent : UnityEvent<string>
-        {
-        }
-
         string value = "";
 
-        public OnChangeEvent onValueChange { get; set; } = new OnChangeEvent();
-        public Text textComponent { get; set; }
-
-        public string text
-        {
-            get { return value; }
-            set
-            {
-                string v = value ?? "";
-                if (this.value == v)
-                {
-                    return;
-                }
-                this.value = v;
-                if (textComponent != null)
-                {
-                    textComponent.text = v;
-                }
-                onValueChange.Invoke(v);
-            }
-        }
+        public string text { get { return value; } set { this.value = value ?? ""; } }
     }
 
     /// <summary>Holds the normalized scroll position (not clamped, as elastic scrolling can overshoot) and raises onValueChanged.</summary>
@@ -253,7 +165,6 @@ namespace UnityEngine.UI
         public RectTransform content { get; set; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
-        public bool inertia { get; set; } = true;
         public Vector2 velocity { get; set; }
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
 
