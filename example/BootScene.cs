@@ -23,13 +23,14 @@ public static class BootScene
 
         Add<ApplicationState>(root, "ApplicationState");
         Add<PacksInfo>(root, "PacksInfo").Load();
+        root.GetComponentInChildren<PacksInfo>(true).packsInfo.ForEach(pack => pack.Levels.ForEach(level => Host.Scenes[level.DayMode.SceneName] = LevelScene.Build));
         Add<Progress>(root, "Progress");
         Add<GPGSManager>(root, "GPGSManager");
         Add<AndroidPushNotification>(root, "AndroidPushNotification");
         Set(Add<ConditionDescriptionList>(root, "ConditionDescriptionList"), "descriptions", Descriptions());
         var training = new TrainingInfo.Training { packId = 1, levelId = 0, sprites = new[] { new Sprite(), new Sprite() } };
         Set(Add<TrainingInfo>(root, "TrainingInfo"), "trainings", new List<TrainingInfo.Training> { training });
-        Add<SoundInfo>(root, "SoundInfo");
+        SoundClips(Add<SoundInfo>(root, "SoundInfo"));
 
         var locale = Add<LocaleManager>(root, "LocaleManager");
         Set(locale, "SupportedLanguages", new[] { SystemLanguage.English, SystemLanguage.Russian });
@@ -42,14 +43,18 @@ public static class BootScene
         Set(sounds, "menuSound", new AudioClip());
         Set(sounds, "levelSound", new AudioClip());
         Set(sounds, "buttonClickSound", new AudioClip());
+        Set(Get<AudioSource>(sounds, "musicSource").gameObject.AddComponent<Sound>(), "type", SoundType.Music);
+        Set(Get<AudioSource>(sounds, "effectSource").gameObject.AddComponent<Sound>(), "type", SoundType.Effects);
 
-        var prefabs = Child(root, "Prefabs", false);
+        // Prefabs are assets, never in play: an inactive holder kept across scene loads.
+        var prefabs = Child(null, "Prefabs", false);
+        UnityEngine.Object.DontDestroyOnLoad(prefabs);
         var levelButton = Add<UILevelButton>(prefabs, "LevelButton");
         Set(levelButton, "button", levelButton.GetComponent<Button>());
 
         var canvas = Child(root, "Canvas");
         var controller = canvas.AddComponent<UIController>();
-        Set(controller, "UIMainMenu", Add<UIMainMenu>(canvas, "MainMenu").gameObject);
+        Set(controller, "UIMainMenu", MainMenu(canvas));
         Set(controller, "UIPackMenu", PackMenu(canvas));
         Set(controller, "UILevelMenu", LevelMenu(canvas, levelButton.gameObject));
         Set(controller, "UILevelBonusMenu", LevelBonusMenu(canvas, levelButton.gameObject));
@@ -57,11 +62,35 @@ public static class BootScene
         Set(controller, "UIWinLevel", Add<UIWinLevel>(canvas, "WinLevel", false).gameObject);
         Set(controller, "UISettings", Settings(canvas));
         Fill(controller);
+        var splash = Child(canvas, "Splash").AddComponent<Image>().gameObject.AddComponent<UIShowAndHide>();
+        Set(splash, "colors", new[] { new Color(1f, 1f, 1f, 0f), Color.white });
+        Set(splash, "allTime", 3f);
+        Set(splash, "deltaTime", 0.1f);
+        Set(splash, "xs", new[] { 0f, 0.3f, 1.5f, 1.8f });
+        Set(splash, "ys", new[] { 0f, 1f, 1f, 0f });
 
         PopUps(root);
 
         root.SetActive(true);
         return root;
+    }
+
+    static GameObject MainMenu(GameObject canvas)
+    {
+        var menu = Add<UIMainMenu>(canvas, "MainMenu").gameObject;
+        var stars = Add<UIGameStarCount>(menu, "Stars");
+        Set(stars, "showProgress", true);
+        Set(stars, "showInfo", true);
+        var medals = Add<UIGameMedalCount>(menu, "Medals");
+        Set(medals, "showProgress", true);
+        Set(medals, "showInfo", true);
+        Add<UIGameProgress>(menu, "Progress");
+        Add<UILastLevelCheck>(menu, "LastLevelCheck");
+        var achievments = Add<UIGameAchievmentCount>(menu, "Achievments");
+        Set(achievments, "showProgress", true);
+        Set(achievments, "showInfo", true);
+        Add<UIAdBanner>(menu, "AdBanner");
+        return menu;
     }
 
     static GameObject PackMenu(GameObject canvas)
@@ -82,6 +111,7 @@ public static class BootScene
             var button = Child(packMenu.gameObject, "Pack" + id).AddComponent<UIPackButton>();
             Set(button, "packId", id);
             Fill(button);
+            if (id >= 2) PackBuy(Get<GameObject>(button, "lockGroup"), id);
         }
         Set(Add<UICounter>(menu, "Counter"), "rect", rect);
         foreach (DirectionEnum direction in new[] { DirectionEnum.Left, DirectionEnum.Right })
@@ -127,13 +157,24 @@ public static class BootScene
         var menu = Child(canvas, "GameMenu", false).AddComponent<UIGameMenu>();
         Set(menu, "activeColor", Color.white);
         Set(menu, "passiveColor", new Color(0.5f, 0.5f, 0.5f, 1f));
-        Set(menu, "pauseMenu", Add<UIPauseMenu>(menu.gameObject, "PauseMenu", false).gameObject);
+        var pause = Add<UIPauseMenu>(menu.gameObject, "PauseMenu", false).gameObject;
+        Set(menu, "pauseMenu", pause);
+        Add<UIMedalCondition>(pause, "MedalConditions");
+        Add<UIConditionChecker>(pause, "MedalChecker");
+        Add<UICurrLevelStarProgress>(pause, "StarProgress");
         var inGame = Child(menu.gameObject, "InGameMenu");
         Set(menu, "inGameMenu", inGame);
         Add<UIConditionList>(inGame, "Conditions");
         Add<UIHintInLevel>(inGame, "HintInLevel");
         Add<UISoomlaHintButton>(inGame, "HintButton");
         Add<UISoomlaHintText>(inGame, "HintText");
+        Add<UISoomlaOpenShop>(inGame, "OpenShop");
+        Add<UIHintingAnimation>(inGame, "HintingAnimation");
+        var training = Child(menu.gameObject, "Training").AddComponent<UITraining>();
+        Set(training, "group", training.gameObject.AddComponent<CanvasGroup>());
+        Set(training, "inGameMenu", inGame);
+        Fill(training);
+        Get<Button>(training, "skipButton").onClick.AddListener(training.Skip);
         Fill(menu);
         return menu.gameObject;
     }
@@ -144,8 +185,68 @@ public static class BootScene
         Add<UISoundSetting>(settings, "Sound");
         var language = Add<UILanguageButton>(settings, "LanguageButton");
         Set(language, "settingsWindow", settings);
+        Set(language, "languageWindow", LanguageWindow(canvas, settings));
+        var tuning = Add<UICustomSettings>(settings, "CustomSettings");
+        Child(tuning.gameObject, "DefaultButton").AddComponent<Button>().onClick.AddListener(tuning.SetDefault);
         Add<UISoomlaRestore>(settings, "Restore");
+        Add<UISoomlaClearAll>(settings, "ClearAll");
+        Add<UISoomlaClearHints>(settings, "ClearHints");
+        Add<UISoomlaClearPacks>(settings, "ClearPacks");
+        Add<UIMyStoreChecker>(settings, "StoreChecker");
+        Add<UIButtonLoginToFacebook>(settings, "LoginToFacebook");
+        var facebook = Add<UIFacebook>(settings, "Facebook");
+        Get<Button>(facebook, "fbButton").onClick.AddListener(facebook.Click);
+        Add<UIButtonURLFacebookPage>(settings, "FacebookPage");
+        Add<UIButtonURLLinkToPaidVersion>(settings, "PaidVersion");
+        var rateUs = Get<PlatformString>(Add<UIButtonURL>(settings, "RateUs"), "_urlString");
+        Set(rateUs, "android", GameInfo.linkToOpenRateApp);
+        Set(rateUs, "ios", "https://www.example.com/ballgame/ios");
+        Child(settings, "DeviceId").AddComponent<Text>().gameObject.AddComponent<UIDeviceId>();
+        var test = Add<UITest>(settings, "FacebookInit");
+        test.gameObject.AddComponent<Button>().onClick.AddListener(test.FacebookInit);
         return settings;
+    }
+
+    /// <summary>
+    /// A button per supported language: it sets the language and goes back to the settings.
+    /// </summary>
+    static GameObject LanguageWindow(GameObject canvas, GameObject settings)
+    {
+        var window = Child(canvas, "LanguageWindow", false);
+        foreach (var language in new[] { SystemLanguage.English, SystemLanguage.Russian })
+        {
+            Child(window, language.ToString()).AddComponent<Button>().onClick.AddListener(() =>
+            {
+                LocaleManager.CurrentLanguage = language;
+                window.SetActive(false);
+                settings.SetActive(true);
+            });
+        }
+        return window;
+    }
+
+    /// <summary>
+    /// A clip for every mechanic and ball state, and the level music for levels 1 to 99.
+    /// </summary>
+    static void SoundClips(SoundInfo info)
+    {
+        foreach (var (field, type) in new[] { ("__mechanicSounds", typeof(MechanicType)), ("__statesSounds", typeof(Sytatro.States)) })
+        {
+            var list = Get<System.Collections.IList>(info, field);
+            foreach (var value in Enum.GetValues(type))
+            {
+                var entry = Activator.CreateInstance(list.GetType().GetGenericArguments()[0], true);
+                Set(entry, "Type", value);
+                Set(entry, "Clips", new List<AudioClip> { new AudioClip(value.ToString()) });
+                list.Add(entry);
+            }
+        }
+        var levels = Get<System.Collections.IList>(info, "__levelsSounds");
+        var range = Activator.CreateInstance(levels.GetType().GetGenericArguments()[0], true);
+        Set(range, "minLevel", 1);
+        Set(range, "maxLevel", 100);
+        Set(range, "clip", new AudioClip("LevelMusic"));
+        levels.Add(range);
     }
 
     static void PopUps(GameObject root)
@@ -161,7 +262,7 @@ public static class BootScene
             Add<UIRestorePopUp>(manager.gameObject, "Restore"),
             Add<UIConditionPopUp>(manager.gameObject, "Condition"),
             Add<UICongratulationPopUp>(manager.gameObject, "Congratulation"),
-            Add<UIShopPopUp>(manager.gameObject, "Shop")
+            Shop(manager.gameObject)
         };
         var types = new[] { PopUpType.NewPackOpenned, PopUpType.Confirm, PopUpType.Unlock, PopUpType.Condition, PopUpType.Congratulation, PopUpType.Shop };
         for (int i = 0; i < popUps.Length; i++)
@@ -169,6 +270,27 @@ public static class BootScene
             Set(popUps[i], "type", types[i]);
         }
         Set(manager, "popUpList", popUps);
+    }
+
+    /// <summary>
+    /// The buy button and price of a pack for sale, shown while the pack is locked.
+    /// </summary>
+    static void PackBuy(GameObject lockGroup, int id)
+    {
+        Set(Add<UISoomlaPackButton>(lockGroup, "Buy"), "id", id);
+        Set(Add<UISoomlaPackPrice>(lockGroup, "Price"), "id", id);
+    }
+
+    /// <summary>
+    /// The shop pop-up: its contents list a row per hint pack, made from the row prefab.
+    /// </summary>
+    static UIShopPopUp Shop(GameObject popUps)
+    {
+        var shop = Add<UIShopPopUp>(popUps, "Shop");
+        var contents = Child(shop.gameObject, "Contents").AddComponent<UISoomlaShop>();
+        Set(contents, "prefabVCPack", Add<UISoomlaVCPack>(Child(shop.gameObject, "Prefabs", false), "VCPack").gameObject);
+        Fill(contents);
+        return shop;
     }
 
     static List<ConditionDescription> Descriptions()

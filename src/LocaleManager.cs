@@ -247,8 +247,8 @@ public class LocaleManager : MonoBehaviour
 
     public static SystemLanguage CurrentLanguage
     {
-        // An unset key reads as 0, which is cast to a SystemLanguage.
-        get { return (SystemLanguage)PlayerPrefs.GetInt("LANGUAGE"); }
+        // An unset key (first run on an unsupported system language) reads as English.
+        get { return (SystemLanguage)PlayerPrefs.GetInt("LANGUAGE", (int)SystemLanguage.English); }
         set
         {
             // Unsupported values are ignored and the stored language stays as it was, but the UI

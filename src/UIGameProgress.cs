@@ -4,8 +4,7 @@ public class UIGameProgress : UIText
 {
     void OnEnable()
     {
-        // If these counts are integers, the divisions truncate. The sum of two ratios can reach 2,
-        // and it is not scaled by 100.
-        Text = (Progress.MedalCount / PacksInfo.MedalCount + Progress.StarCount / PacksInfo.StarCount).ToString() + " %";
+        // The mean of the medal and star shares, in whole percent.
+        Text = (int)(50f * ((float)Progress.MedalCount / PacksInfo.MedalCount + (float)Progress.StarCount / PacksInfo.StarCount)) + " %";
     }
 }

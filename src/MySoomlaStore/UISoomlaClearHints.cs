@@ -5,13 +5,14 @@ using Soomla.Store;
 namespace MySoomlaStore
 {
     /// <summary>
-    /// The press only runs the base button behaviour and clears nothing.
+    /// Clears with only the hints flag set; the flags are interpreted by MyStore.Clear.
     /// </summary>
     class UISoomlaClearHints : UIButton
     {
         protected override void ButtonAction()
         {
             base.ButtonAction();
+            MyStore.Clear(true);
         }
     }
 }

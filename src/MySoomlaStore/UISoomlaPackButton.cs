@@ -23,7 +23,7 @@ namespace MySoomlaStore
             {
                 Debug.Log("Billing Request... buy pack number " + id);
 
-                MyStore.BuyPackWithMarket(id);
+                MyStore.BuyPack(id);
             }
         }
     }

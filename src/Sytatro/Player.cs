@@ -20,6 +20,7 @@ namespace Sytatro
         private static readonly CustomSettings defaultSettings = new CustomSettings();
 
         private Lift _lift;
+        private LiftPlatform _liftPlatform;
         private Portal _portal;
         private Vector2 _portalVelocity;
         private Vector3 _scale;
@@ -149,7 +150,7 @@ namespace Sytatro
         }
 
         /// <summary>
-        /// Lets go of the sticker and the lift holding the ball.
+        /// Lets go of the sticker and the lift (or lift platform) holding the ball.
         /// </summary>
         void Release()
         {
@@ -158,6 +159,12 @@ namespace Sytatro
             {
                 _lift.Detach();
                 _lift = null;
+            }
+            if (_liftPlatform != null)
+            {
+                // Its Detach is private: reached as Unity reaches it, by message.
+                _liftPlatform.SendMessage("Detach");
+                _liftPlatform = null;
             }
         }
 
@@ -272,11 +279,16 @@ namespace Sytatro
         }
 
         /// <summary>
-        /// Touching a Sticker sticks the ball (it crawls down at the sticker's speed) and lets it
-        /// aim again.
+        /// A LiftPlatform touched is let go on the next launch. Touching a Sticker sticks the ball
+        /// (it crawls down at the sticker's speed) and lets it aim again.
         /// </summary>
         void OnCollisionEnter2D(Collision2D collision)
         {
+            LiftPlatform platform = collision.gameObject.GetComponent<LiftPlatform>();
+            if (platform != null)
+            {
+                _liftPlatform = platform;
+            }
             Sticker sticker = collision.gameObject.GetComponent<Sticker>();
             if (sticker != null && _portal == null && State != States.Winner)
             {

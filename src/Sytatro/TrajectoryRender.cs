@@ -95,7 +95,7 @@ namespace Sytatro
 			// MaxLength, and the ricochet continues from there.
 			raycastPoint = _points[_points.Count - 1];
 
-			if (SettingInfo.i.usingRicoshet)
+			if (SettingInfo.i.usingRicoshet && ray.collider != null)
 			{
 				// The ray and velocity are only filled by the circle-shape overload. With the line
 				// overload the ray stays default, so its collider is null.

@@ -54,7 +54,7 @@ namespace Sytatro.Render
 		}
 
 		void Start () {
-
+			PrepareSpriteInfo();
 		}
 
 		void OnValidate () {

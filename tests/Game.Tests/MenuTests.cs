@@ -1,0 +1,111 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class MenuTests
+{
+    static T Field<T>(object owner, string name)
+    {
+        return SceneBuilder.Get<T>(owner, name);
+    }
+
+    [Fact]
+    public void PlayStartsTheLastOpenedLevelOnAFirstRunThenOpensThePackMenu()
+    {
+        GameRun.Launch(() =>
+        {
+            GameRun.NewInstall();
+            var main = GameRun.Find<UIMainMenu>();
+
+            GameRun.Click(main, "playButton");
+            Assert.Equal(UIState.GameMenu, UIController.CurrState);
+            Assert.Equal("Level_1_01", Application.loadedLevelName);
+
+            UIController.CurrState = UIState.MainMenu;
+            GameRun.Click(main, "playButton");
+            Assert.Equal(UIState.PackMenu, UIController.CurrState);
+
+            UIController.CurrState = UIState.MainMenu;
+            GameRun.Click(main, "settingButton");
+            Assert.Equal(UIState.Settings, UIController.CurrState);
+            Assert.Empty(Host.Exceptions);
+        });
+    }
+
+    [Fact]
+    public void PackMenuShowsEachPacksProgressAndLockAndOpensAnOpenPack()
+    {
+        GameRun.Launch(() =>
+        {
+            GameRun.NewInstall();
+            UIController.CurrState = UIState.PackMenu;
+            Host.Frame();
+            var menu = GameRun.Find<UIPackMenu>();
+            var buttons = Object.FindObjectsOfType<UIPackButton>().OrderBy(b => Field<int>(b, "packId")).ToArray();
+
+            Assert.True(Field<Button>(buttons[1], "playButton").interactable);
+            Assert.False(Field<Button>(buttons[2], "playButton").interactable);
+            Assert.Equal("15 stars to unlock", Field<Text>(buttons[2], "_moreStarNeed").text);
+            Assert.Equal("Log in to Facebook to unlock", Field<Text>(buttons[0], "_moreStarNeed").text);
+            Assert.False(Field<Button>(menu, "leftButton").interactable);
+
+            GameRun.Click(menu, "rightButton");
+            Assert.Equal("0 / 30", Field<Text>(menu, "stars").text);
+            Assert.Equal("1. Tutorial", Field<Text>(menu, "packName").text);
+            Assert.True(Field<Button>(menu, "leftButton").interactable);
+            var dots = Field<Image[]>(GameRun.Find<UICounter>(), "images");
+            Assert.Same(Field<Sprite>(GameRun.Find<UICounter>(), "activeSprite"), dots[1].sprite);
+
+            GameRun.Click(buttons[1], "playButton");
+            Assert.Equal(1, GameController.CurrPackId);
+            Assert.Equal(UIState.LevelMenu, UIController.CurrState);
+            Assert.Empty(Host.Exceptions);
+        });
+    }
+
+    [Fact]
+    public void LevelMenuBuildsAButtonPerLevelOverFramesAndAnOpenLevelStarts()
+    {
+        GameRun.Launch(() =>
+        {
+            GameRun.NewInstall();
+            GameController.SetId(1);
+            UIController.CurrState = UIState.LevelMenu;
+            Host.Frames(3);
+            Assert.InRange(Field<RectTransform[]>(GameRun.Find<UILevelMenu>(), "gridRoots")[0].childCount, 1, 9);
+
+            Host.Frames(10);
+            var levels = Object.FindObjectsOfType<UILevelButton>();
+            Assert.Equal(10, levels.Length);
+            var first = levels.Single(b => Field<Text>(b, "_name").text == "1");
+            Assert.True(first.GetComponent<Button>().interactable);
+            Assert.Equal(9, levels.Count(b => !b.GetComponent<Button>().interactable));
+
+            first.GetComponent<Button>().onClick.Invoke();
+            Host.Frame();
+            Assert.Equal(0, GameController.CurrLevelId);
+            Assert.Equal(UIState.GameMenu, UIController.CurrState);
+            Assert.Empty(Host.Exceptions);
+        });
+    }
+
+    [Fact]
+    public void BonusMenuListsTheOpenBonusLevelsAndTheCrownsTheOthersNeed()
+    {
+        GameRun.Launch(() =>
+        {
+            GameRun.NewInstall();
+            GameController.SetId(0);
+            UIController.CurrState = UIState.LevelMenu;
+            Host.Frames(10);
+
+            Assert.Equal(5, Object.FindObjectsOfType<UILevelButton>().Length);
+            var panel = GameRun.Find<UIBonusLevelPanel>();
+            Assert.False(Field<GameObject[]>(panel, "roots")[0].activeSelf);
+            Assert.True(Field<GameObject[]>(panel, "roots")[1].activeSelf);
+            Assert.Equal("16 crowns to unlock!", Field<Text[]>(panel, "texts")[1].text);
+            Assert.Empty(Host.Exceptions);
+        });
+    }
+}
