@@ -4,7 +4,8 @@ using static SceneBuilder;
 
 /// <summary>
 /// A level scene as the host would load it: the ball with its aiming input, arrow, trajectory dots and radius rings,
-/// a cannon with its fire button, a bouncy floor and the finish. The camera is the boot scene's.
+/// a cannon with its fire button, a bouncy floor, and the finish with an arrow pointing to it. The camera is the boot
+/// scene's.
 /// </summary>
 public static class LevelScene
 {
@@ -35,7 +36,7 @@ public static class LevelScene
         var trajectory = Child(root, "Trajectory").AddComponent<TrajectoryRender>();
         trajectory.GetComponent<MeshRenderer>().enabled = false;
         Set(player, "_trajectory", trajectory);
-        Set(Child(root, "StartRadius").AddComponent<RadiusRender>(), "_radiusType", 0);
+        Child(root, "StartRadius").AddComponent<RadiusRender>();
         Set(Child(root, "EndRadius").AddComponent<RadiusRender>(), "_radiusType", 1);
 
         var floor = Child(root, "Floor");
@@ -57,6 +58,9 @@ public static class LevelScene
         finish.tag = "Finish";
         finish.transform.position = new Vector3(-4f, 2f, 0f);
         finish.AddComponent<BoxCollider2D>().isTrigger = true;
+        var pointer = Child(ball, "FinishPointer").AddComponent<ArrowFollow>();
+        pointer.GetComponent<LineRenderer>().SetVertexCount(3);
+        Set(pointer, "followObj", finish);
 
         root.SetActive(true);
     }

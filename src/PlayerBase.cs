@@ -2,8 +2,8 @@ using System;
 using Sytatro;
 
 /// <summary>
-/// Holds the ball's state and announces each change: _StateAction on this object, then
-/// PlayerController.StateAction (which Sytatro.Player.StateAction shares) for everyone.
+/// Holds the ball's state and announces each change: its clip from SoundInfo, _StateAction on this
+/// object, then PlayerController.StateAction (which Sytatro.Player.StateAction shares) for everyone.
 /// </summary>
 public class PlayerBase : XBehaviour
 {
@@ -25,6 +25,7 @@ public class PlayerBase : XBehaviour
             }
             PlayerState prev = _state;
             _state = value;
+            UISounds.Play(SoundInfo.Get(value));
             if (_StateAction != null)
             {
                 _StateAction(prev, value);

@@ -77,6 +77,26 @@ namespace Sytatro
             }
         }
 
+        /// <summary>
+        /// The level's effect sounds: each mechanic's clip from SoundInfo, and the clips level objects send.
+        /// </summary>
+        void OnEnable()
+        {
+            MechanicBase.MechanicAction += MechanicHandler;
+            LevelObjectBase.PlaySound += UISounds.Play;
+        }
+
+        void OnDisable()
+        {
+            MechanicBase.MechanicAction -= MechanicHandler;
+            LevelObjectBase.PlaySound -= UISounds.Play;
+        }
+
+        void MechanicHandler(MechanicType type)
+        {
+            UISounds.Play(SoundInfo.Get(type));
+        }
+
         void OnDestroy()
         {
             if (Instance == this)

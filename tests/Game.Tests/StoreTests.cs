@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using GameAnalyticsSDK;
 using MySoomlaStore;
@@ -77,12 +76,14 @@ public class StoreTests
             Assert.Equal("9", count.text);
             Assert.False(hintButton.gameObject.activeSelf);
             Assert.True(GameRun.Find<UIHintInLevel>().Visible);
-            Assert.True(GameRun.Find<UIHintingAnimation>().GetComponent<Animator>().GetBool("isOn"));
+            var hinting = GameRun.Find<UIHintingAnimation>().GetComponent<Animator>();
+            Assert.True(hinting.GetBool("isOn"));
             Assert.Contains(GameAnalytics.Recorded, e => e.Contains("HintUsing:01_00"));
 
             GameController.SetLevelUnhinted();
             Assert.True(hintButton.gameObject.activeSelf);
             Assert.False(GameRun.Find<UIHintInLevel>().Visible);
+            Assert.False(hinting.GetBool("isOn"));
             Assert.Empty(Host.Exceptions);
         });
     }
