@@ -22,8 +22,9 @@ public static class BootScene
         camera.AddComponent<ScreenEvent>();
 
         Add<ApplicationState>(root, "ApplicationState");
-        Add<PacksInfo>(root, "PacksInfo").Load();
-        root.GetComponentInChildren<PacksInfo>(true).packsInfo.ForEach(pack => pack.Levels.ForEach(level => Host.Scenes[level.DayMode.SceneName] = LevelScene.Build));
+        var packs = Add<PacksInfo>(root, "PacksInfo");
+        packs.Load();
+        packs.packsInfo.ForEach(pack => pack.Levels.ForEach(level => Host.Scenes[level.DayMode.SceneName] = LevelScene.Build));
         Add<Progress>(root, "Progress");
         Add<GPGSManager>(root, "GPGSManager");
         Add<AndroidPushNotification>(root, "AndroidPushNotification");

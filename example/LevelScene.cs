@@ -4,8 +4,8 @@ using static SceneBuilder;
 
 /// <summary>
 /// A level scene as the host would load it: the ball with its aiming input, arrow, trajectory dots and radius rings,
-/// a cannon with its fire button, a bouncy floor, and the finish with an arrow pointing to it. The camera is the boot
-/// scene's.
+/// a cannon with its fire button, a bouncy floor, the finish with an arrow pointing to it, and the hint shown after a
+/// tutorial. The camera is the boot scene's.
 /// </summary>
 public static class LevelScene
 {
@@ -61,6 +61,9 @@ public static class LevelScene
         var pointer = Child(ball, "FinishPointer").AddComponent<ArrowFollow>();
         pointer.GetComponent<LineRenderer>().SetVertexCount(3);
         Set(pointer, "followObj", finish);
+
+        var training = Child(root, "TrainingInLevel").AddComponent<TrainingInLevel>();
+        Set(training, "hint", Child(training.gameObject, "Hint", false));
 
         root.SetActive(true);
     }

@@ -60,11 +60,19 @@ public static class GameRun
     }
 
     /// <summary>
+    /// A serialized field of a scene object, as the inspector shows it.
+    /// </summary>
+    public static T Field<T>(object owner, string name)
+    {
+        return SceneBuilder.Get<T>(owner, name);
+    }
+
+    /// <summary>
     /// Clicks the button held in a serialized field of the component, then runs a frame.
     /// </summary>
     public static void Click(object owner, string buttonField)
     {
-        SceneBuilder.Get<UnityEngine.UI.Button>(owner, buttonField).onClick.Invoke();
+        Field<UnityEngine.UI.Button>(owner, buttonField).onClick.Invoke();
         Host.Frame();
     }
 

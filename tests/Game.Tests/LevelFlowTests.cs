@@ -3,14 +3,10 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 public class LevelFlowTests
 {
-    static T Field<T>(object owner, string name)
-    {
-        return SceneBuilder.Get<T>(owner, name);
-    }
-
     [Fact]
     public void AWonLevelIsRecordedShownOnTheWinScreenAndNextStartsTheFollowingLevel()
     {

@@ -2,14 +2,10 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 public class MenuTests
 {
-    static T Field<T>(object owner, string name)
-    {
-        return SceneBuilder.Get<T>(owner, name);
-    }
-
     [Fact]
     public void PlayStartsTheLastOpenedLevelOnAFirstRunThenOpensThePackMenu()
     {

@@ -152,8 +152,7 @@ public class ServicesTests
             GameRun.Click(GameRun.Find<UIMainMenu>(), "playButton");
             var training = GameRun.Find<UITraining>();
             var inGame = Get<GameObject>(training, "inGameMenu");
-            var hint = Child(null, "Hint", false);
-            Set(Child(null, "TrainingInLevel").AddComponent<TrainingInLevel>(), "hint", hint);
+            var hint = Get<GameObject>(TrainingInLevel.i, "hint");
             Assert.False(inGame.activeSelf);
 
             Host.Seconds(1f);

@@ -6,15 +6,11 @@ using Soomla.Store;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 public class StoreTests
 {
     static readonly List<ItemMarketPurchaseState> Purchases = new List<ItemMarketPurchaseState>();
-
-    static T Field<T>(object owner, string name)
-    {
-        return SceneBuilder.Get<T>(owner, name);
-    }
 
     static void Press(Component button)
     {
