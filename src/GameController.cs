@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -77,12 +78,9 @@ public static class GameController
     /// </summary>
     public static void WinLevel()
     {
+        // The result first: it also counts the level's time, which a time goal checks.
         LevelResult result = CurrentResult();
-        bool isMedal = true;
-        foreach (var condition in CurrLevelInfo.DayMode.Conditions)
-        {
-            isMedal &= LevelStatistic.IsMet(condition);
-        }
+        bool isMedal = CurrLevelInfo.DayMode.Conditions.All(LevelStatistic.IsMet);
         LastResult = new LevelResult(result.StarCount, result.LevelTime, isMedal);
         Progress.SetProgress(CurrPackId.Value, CurrLevelId.Value, true, LastResult.StarCount, LastResult.IsMedal);
         if (WinLevelAction != null) WinLevelAction(CurrPackId.Value, CurrLevelId.Value, true, LastResult);
