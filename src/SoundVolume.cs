@@ -106,11 +106,11 @@ public class SoundVolume
 
     static void LoadAll()
     {
-        // When a key is missing the value stays true. The effects load starts from the music
-        // result, so a missing effects key copies the music setting.
+        // When a key is missing the value stays true.
         bool value = true;
         Help.LoadPlayerPref(ref value, musicOnKey);
         MusicIsOn = value;
+        value = true;
         Help.LoadPlayerPref(ref value, effectOnKey);
         EffectIsOn = value;
     }

@@ -27,6 +27,11 @@ namespace Sytatro
             _toggles.Add(icePlatformToggle);
         }
 
+        public bool IsFrozen
+        {
+            get { return _freezedStateObj.gameObject.activeSelf; }
+        }
+
         public void Freeze()
         {
             // Freeze and UnFreeze need both children, or they throw.

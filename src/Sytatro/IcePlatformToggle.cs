@@ -3,14 +3,12 @@ using UnityEngine;
 namespace Sytatro
 {
     /// <summary>
-    /// Attaches itself to an IcePlatform and freezes or thaws it each time the player enters it.
+    /// Attaches itself to an IcePlatform and thaws it if it shows frozen, else freezes it, each time the player enters it.
     /// </summary>
     public class IcePlatformToggle : XBehaviour
     {
         [SerializeField]
         private IcePlatform _platform;
-
-        private bool _frozen;
 
         void Start()
         {
@@ -24,14 +22,13 @@ namespace Sytatro
         {
             if (_platform != null && other.gameObject.tag.Equals("Player"))
             {
-                _frozen = !_frozen;
-                if (_frozen)
+                if (_platform.IsFrozen)
                 {
-                    _platform.Freeze();
+                    _platform.UnFreeze();
                 }
                 else
                 {
-                    _platform.UnFreeze();
+                    _platform.Freeze();
                 }
             }
         }

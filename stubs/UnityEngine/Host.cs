@@ -115,35 +115,20 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>For tests: every object gone at once (no messages), time, scene, screen, input and prefs back to the start.</summary>
-        public static void Reset()
-        {
-            foreach (GameObject go in gameObjects)
-            {
-                go.isDestroyed = true;
-                go.components.ForEach(c => c.isDestroyed = true);
-            }
-            gameObjects.Clear();
-            behaviours.Clear();
-            coroutines.Clear();
-            invokes.Clear();
-            destroys.Clear();
-            pendingScene = null;
-            OpenedUrls.Clear();
-            Exceptions.Clear();
-            FrameStep = 0.02f;
-            Time.Reset();
-            Physics2D.gravity = new Vector2(0f, -9.81f);
-            Application.loadedLevel = 0;
-            Application.loadedLevelName = "";
-            Screen.width = 1280;
-            Screen.height = 720;
-            Input.mousePosition = Vector3.zero;
-            PlayerPrefs.Reload();
-        }
-
         public static void ApplicationPause(bool paused) { SendAll("OnApplicationPause", paused); }
-        public static void ApplicationQuit() { SendAll("OnApplicationQuit"); }
+
+        /// <summary>Quit: OnApplicationQuit to all, then every object is disabled and destroyed.</summary>
+        public static void ApplicationQuit()
+        {
+            SendAll("OnApplicationQuit");
+            foreach (GameObject go in gameObjects.ToArray())
+            {
+                if (go.transform.parent == null)
+                {
+                    DestroyNow(go);
+                }
+            }
+        }
 
         /// <summary>Pointer pressed on a sprite's collider: OnMouseDown to the target.</summary>
         public static void MouseDown(GameObject target, Vector3 screenPosition)
@@ -677,14 +662,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
-
-        internal static void Reset()
-        {
-            time = deltaTimeScaled = levelLoadTime = realtimeSinceStartup = unscaledDeltaTime = 0f;
-            fixedDeltaTime = 0.02f;
-            timeScale = 1f;
-            frameCount = 0;
-        }
     }
 
     public static class Screen

@@ -100,12 +100,15 @@ public class MechanicsTests
         var ice = Child(null, "Ice", false);
         var normal = Child(ice, "NormalState");
         Child(ice, "FreezedState");
-        var iceToggle = Make<IcePlatformToggle>(0, 0, "_platform", ice.AddComponent<IcePlatform>());
+        var platform = ice.AddComponent<IcePlatform>();
+        Set(platform, "_state", System.Enum.Parse(Get<object>(platform, "_state").GetType(), "Frozen"));
+        var iceToggle = Make<IcePlatformToggle>(0, 0, "_platform", platform);
         ice.SetActive(true);
-        Enter(iceToggle, ball);
         Assert.False(normal.activeSelf);
         Enter(iceToggle, ball);
         Assert.True(normal.activeSelf);
+        Enter(iceToggle, ball);
+        Assert.False(normal.activeSelf);
     });
 
     [Fact]

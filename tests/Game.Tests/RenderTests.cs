@@ -6,7 +6,7 @@ using Xunit;
 public class RenderTests
 {
     [Fact]
-    public void PackedRenderWritesAQuadPerSpriteAndRebuildsOnlyWhenOneChanges()
+    public void PackedRenderWritesAQuadPerSpriteAndRebuildsOnlyWhenOneMovesOrChanges()
     {
         GameRun.Launch(() =>
         {
@@ -45,6 +45,9 @@ public class RenderTests
             Host.Frame();
             Assert.NotSame(mesh, filter.mesh);
             Assert.Equal(new Vector3(4.5f, 0.5f, 0), filter.mesh.vertices[7]);
+            b.SpriteName = "a";
+            Host.Frame();
+            Assert.Equal(new Vector2(0.5f, 0.5f), filter.mesh.uv[7]);
             Assert.Empty(Host.Exceptions);
         });
     }

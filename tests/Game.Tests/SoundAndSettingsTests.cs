@@ -28,6 +28,7 @@ public class SoundAndSettingsTests
         {
             GameRun.Boot();
             Assert.Equal(0f, Source("musicSource").volume);
+            Assert.Equal(0.8f, Source("effectSource").volume);
             UIController.CurrState = UIState.Settings;
             Assert.True(SceneBuilder.Get<Toggle>(GameRun.Find<UISoundSetting>(), "toggleMusicVolume").isOn);
         });
@@ -89,7 +90,7 @@ public class SoundAndSettingsTests
     }
 
     [Fact]
-    public void ATuningValueTypedInThePanelIsSavedAndReadBack()
+    public void ATuningValueTypedInThePanelIsSavedAtQuitAndReadBack()
     {
         GameRun.Launch(() =>
         {
@@ -100,7 +101,7 @@ public class SoundAndSettingsTests
 
             panel.maxJumpPower.text = "7.5";
             panel.UseCustomSetting.isOn = true;
-            UIController.CurrState = UIState.MainMenu;
+            Host.ApplicationQuit();
         });
         GameRun.Launch(() =>
         {

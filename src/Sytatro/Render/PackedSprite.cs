@@ -22,11 +22,6 @@ namespace Sytatro.Render
 		[SerializeField]
 		Color _color = Color.white;
 
-		/// <summary>
-		/// This flag is set by the setters, but IsChanged only reads the transform flag.
-		/// </summary>
-		internal bool _isChanged;
-
 		public Atlas Atlas {
 			get { return _atlas; }
 			set { 
