@@ -4,8 +4,8 @@ using static SceneBuilder;
 
 /// <summary>
 /// A level scene as the host would load it: the ball with its aiming input, arrow, trajectory dots and radius rings,
-/// a cannon with its fire button, a bouncy floor, the finish with an arrow pointing to it, and the hint shown after a
-/// tutorial. The camera is the boot scene's.
+/// a cannon with its fire button, a bouncy floor, three stars, the finish with an arrow pointing to it, and the hint
+/// shown after a tutorial. The camera is the boot scene's.
 /// </summary>
 public static class LevelScene
 {
@@ -23,8 +23,8 @@ public static class LevelScene
         input.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
         Set(input, "player", player);
         Set(input, "_spriteScale", SpriteScale.World);
-        Set(input, "_minRadius", 0.5f);
-        Set(input, "_maxRadius", 2.5f);
+        Set(input, "_minRadius", 0.9f);
+        Set(input, "_maxRadius", 2.9f);
         Set(player, "_input", input);
 
         var arrow = Child(ball, "Arrow").AddComponent<Arrow>();
@@ -53,6 +53,14 @@ public static class LevelScene
         gun.transform.Find("linkPoint").localPosition = new Vector3(0f, 1f, 0f);
         gun.transform.Find("movePoint").gameObject.AddComponent<BoxCollider2D>();
         Set(gun.transform.Find("movePoint").gameObject.AddComponent<GunButton>(), "_gun", gun);
+
+        foreach (var x in new[] { -2f, 0f, 2f })
+        {
+            var star = Child(root, "Star");
+            star.transform.position = new Vector3(x, 3f, 0f);
+            star.AddComponent<BoxCollider2D>().isTrigger = true;
+            star.AddComponent<Star>();
+        }
 
         var finish = Child(root, "Finish");
         finish.tag = "Finish";

@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Level flow: the current pack and level, starting a level, its win or failure, leaving it, pausing, and the
-/// level's hint flag. Day mode is the only mode played.
+/// level's hint flag, which holds until another level or none is current. Day mode is the only mode played, so a
+/// night mode is no next level.
 /// </summary>
 public static class GameController
 {
@@ -49,7 +50,8 @@ public static class GameController
             int nextLevelId = 0;
             bool nextIsDayMode = true;
             return CurrPackId.HasValue && CurrLevelId.HasValue
-                && Progress.GetNextOpenedMode(CurrPackId.Value, CurrLevelId.Value, true, ref nextLevelId, ref nextIsDayMode);
+                && Progress.GetNextOpenedMode(CurrPackId.Value, CurrLevelId.Value, true, ref nextLevelId, ref nextIsDayMode)
+                && nextIsDayMode;
         }
     }
 
@@ -66,25 +68,28 @@ public static class GameController
     /// </summary>
     public static void Start(int packId, int levelId)
     {
-        SetId(packId, levelId);
         Pause(false);
+        SetId(packId, levelId);
         LevelStatistic.Reset();
         Application.LoadLevel(CurrLevelInfo.DayMode.SceneName);
         if (StartLevelAction != null) StartLevelAction(packId, levelId, true);
     }
 
     /// <summary>
-    /// Records the result (a medal when every goal of the level is met) and shows the win screen.
+    /// Records the result (a medal when every goal of a star-based pack's level is met), shows the win screen and
+    /// asks for a rating. A level that was left reports no win.
     /// </summary>
     public static void WinLevel()
     {
+        if (CurrLevelInfo == null) return;
         // The result first: it also counts the level's time, which a time goal checks.
         LevelResult result = CurrentResult();
-        bool isMedal = CurrLevelInfo.DayMode.Conditions.All(LevelStatistic.IsMet);
+        bool isMedal = CurrPackInfo.IsStarBase && CurrLevelInfo.DayMode.Conditions.All(LevelStatistic.IsMet);
         LastResult = new LevelResult(result.StarCount, result.LevelTime, isMedal);
         Progress.SetProgress(CurrPackId.Value, CurrLevelId.Value, true, LastResult.StarCount, LastResult.IsMedal);
         if (WinLevelAction != null) WinLevelAction(CurrPackId.Value, CurrLevelId.Value, true, LastResult);
         UIController.CurrState = UIState.GameWin;
+        NotificationManager.ShowRatePopUp();
     }
 
     public static void FailLevel()
@@ -106,7 +111,7 @@ public static class GameController
     {
         int nextLevelId = 0;
         bool nextIsDayMode = true;
-        if (Progress.GetNextOpenedMode(CurrPackId.Value, CurrLevelId.Value, true, ref nextLevelId, ref nextIsDayMode))
+        if (Progress.GetNextOpenedMode(CurrPackId.Value, CurrLevelId.Value, true, ref nextLevelId, ref nextIsDayMode) && nextIsDayMode)
         {
             Leave(force);
             Start(CurrPackId.Value, nextLevelId);
@@ -158,6 +163,7 @@ public static class GameController
 
     private static void SetId(int? packId, int? levelId)
     {
+        if (packId != CurrPackId || levelId != CurrLevelId) SetHinted(false);
         CurrPackId = packId;
         CurrLevelId = levelId;
         if (ActionUpdateCurrId != null) ActionUpdateCurrId(packId, levelId);

@@ -88,16 +88,16 @@ public class UIController : MonoBehaviour {
                 i.UILevelMenu.SetActive(open);
             }
             if (GameController.CurrPackId != null) {
-                // When the menu for pack 4 is opened for the first time, the flag is set before
-                // the check, so the congratulation test runs at most once per install.
+                // The congratulation shows once per install, the first time the menu for pack 4
+                // opens with packs 1 to 4 passed; the flag is set when it is shown.
                 if (GameController.CurrPackId.Value==4 && open == true) {
                     if (PlayerPrefs.GetInt("CompleteAllOfPacks")<1) {
-                        PlayerPrefs.SetInt("CompleteAllOfPacks",1);
                         List<PackProgress> progresses = Progress.PackProgress;
                         
                         // The pop-up appears only if packs 1 to 4 are all passed at that moment.
                         // Progress.PackProgress needs at least 5 entries.
                         if (progresses[1].IsPassed &&progresses[2].IsPassed &&progresses[3].IsPassed &&progresses[4].IsPassed ) {
+                            PlayerPrefs.SetInt("CompleteAllOfPacks",1);
                             UIPopUpManager.AddMessage(new UIPopUpMessage(PopUpType.Congratulation, null));
                         }
                     }

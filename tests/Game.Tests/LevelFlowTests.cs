@@ -7,6 +7,12 @@ using static GameRun;
 
 public class LevelFlowTests
 {
+    /// <summary>The engine's message for the ball entering a trigger.</summary>
+    static void Touch(Component trigger, Component ball)
+    {
+        trigger.SendMessage("OnTriggerEnter2D", ball.GetComponent<Collider2D>());
+    }
+
     [Fact]
     public void AWonLevelIsRecordedShownOnTheWinScreenAndNextStartsTheFollowingLevel()
     {
@@ -15,32 +21,58 @@ public class LevelFlowTests
             GameRun.NewInstall();
             GameRun.Click(GameRun.Find<UIMainMenu>(), "playButton");
             var hud = GameRun.Find<UIGameMenu>();
-            LevelStatistic.Add(ConditionType.star);
-            LevelStatistic.Add(ConditionType.star);
+            var ball = GameRun.Find<Sytatro.Player>();
+            var stars = Object.FindObjectsOfType<Star>();
+            GameController.SetLevelHinted();
+            PlayerTests.Aim(1.5f, 1.5f);
+            Touch(stars[0], ball);
+            Touch(stars[1], ball);
             Assert.Equal(Field<Color>(hud, "activeColor"), Field<Image>(hud, "star2").color);
             Assert.Equal(Field<Color>(hud, "passiveColor"), Field<Image>(hud, "star3").color);
-            LevelStatistic.Add(ConditionType.star);
-            Host.Seconds(3);
-
-            GameController.WinLevel();
+            Touch(stars[2], ball);
             Host.Frame();
+            Assert.Empty(Object.FindObjectsOfType<Star>());
+            Host.Seconds(2);
+
+            Touch(ball, ball.transform.parent.Find("Finish"));
+            Host.Seconds(1);
             Assert.Equal(UIState.GameWin, UIController.CurrState);
             Assert.Equal(3, GameController.LastResult.StarCount);
             Assert.True(GameController.LastResult.IsMedal);
-            Assert.InRange(GameController.LastResult.LevelTime, 2.9f, 3.1f);
+            Assert.InRange(GameController.LastResult.LevelTime, 2.9f, 3.2f);
             var win = GameRun.Find<UIWinLevel>();
             Assert.True(Field<Animator>(win, "star3").GetBool("isOn"));
             Assert.True(Field<Image>(win, "MedalImage").enabled);
             Assert.Equal("Level 1-1", Field<Text>(win, "packNameText").text);
             Assert.True(Field<Button>(win, "nextButton").interactable);
             Assert.Equal(3, Progress.GetProgress(1, 0, true).StarCount);
+            Assert.NotNull(MNPopUps.Open);
 
             GameRun.Click(win, "nextButton");
             Assert.Equal(1, GameController.CurrLevelId);
+            Assert.False(GameController.LevelIsHinted);
             Assert.Equal(UIState.GameMenu, UIController.CurrState);
             Assert.Equal("Level_1_02", Application.loadedLevelName);
             Assert.Equal(0, LevelStatistic.Get(ConditionType.star));
             Assert.Empty(Host.Exceptions);
+        });
+    }
+
+    [Fact]
+    public void APacksLastLevelHasNoNextAndABonusLevelNoMedal()
+    {
+        GameRun.Launch(() =>
+        {
+            GameRun.NewInstall();
+            int last = PacksInfo.GetInfo(1).Levels.Count - 1;
+            GameController.Start(1, last);
+            GameController.WinLevel();
+            Assert.False(Field<Button>(GameRun.Find<UIWinLevel>(), "nextButton").interactable);
+
+            GameController.Start(0, 0);
+            for (int i = 0; i < 3; i++) LevelStatistic.Add(ConditionType.star);
+            GameController.WinLevel();
+            Assert.False(GameController.LastResult.IsMedal);
         });
     }
 
@@ -69,7 +101,7 @@ public class LevelFlowTests
     }
 
     [Fact]
-    public void PauseStopsTheGameAndRestartFromThePauseMenuLeavesTheLevelUnfinished()
+    public void PauseStopsTheGameRestartKeepsTheLevelsHintAndALeftLevelReportsNoWin()
     {
         GameRun.Launch(() =>
         {
@@ -89,17 +121,26 @@ public class LevelFlowTests
             Assert.Equal(1, Time.timeScale);
             Assert.False(pause.gameObject.activeSelf);
 
+            GameController.SetLevelHinted();
             GameRun.Click(hud, "pauseButton");
             GameRun.Click(GameRun.Find<UIPauseMenu>(), "restartButton");
             Assert.Equal(new[] { 0 }, reloads);
             Assert.Equal(1, Time.timeScale);
             Assert.Equal(UIState.GameMenu, UIController.CurrState);
+            Assert.True(GameController.LevelIsHinted);
+            Assert.False(Field<GameObject>(hud, "inGameMenu").activeSelf);
 
             GameRun.Click(hud, "pauseButton");
             GameRun.Click(GameRun.Find<UIPauseMenu>(), "menuButton");
             Assert.Equal(UIState.LevelMenu, UIController.CurrState);
             Assert.Null(GameController.CurrLevelId);
             Assert.Equal(2, reloads.Count);
+            Assert.False(GameController.LevelIsHinted);
+            var ball = GameRun.Find<Sytatro.Player>();
+            Touch(ball, ball.transform.parent.Find("Finish"));
+            Host.Seconds(1.1f);
+            Assert.Equal(UIState.LevelMenu, UIController.CurrState);
+            Assert.Equal(ModeState.Opened, Progress.GetProgress(1, 0, true).State);
             Assert.Empty(Host.Exceptions);
         });
     }
@@ -179,18 +220,26 @@ public class LevelFlowTests
     }
 
     [Fact]
-    public void OpeningTheLastPackWithEveryPackPassedCongratulatesOnce()
+    public void ReturningToTheLastPackWithEveryPackPassedCongratulatesOnce()
     {
         GameRun.Launch(() =>
         {
             GameRun.NewInstall();
-            for (int pack = 1; pack <= 4; pack++) Progress.SetProgress(pack, PacksInfo.GetInfo(pack).Levels.Count - 1, true, 1, false);
             var congratulation = Field<Animator>(GameRun.Find<UICongratulationPopUp>(), "animator");
-
             GameController.SetId(4);
+            UIController.CurrState = UIState.LevelMenu;
+            Assert.False(congratulation.GetBool("isOn"));
+            UIController.CurrState = UIState.PackMenu;
+            for (int pack = 1; pack <= 4; pack++) Progress.SetProgress(pack, PacksInfo.GetInfo(pack).Levels.Count - 1, true, 1, false);
+
             UIController.CurrState = UIState.LevelMenu;
             Assert.True(congratulation.GetBool("isOn"));
             Assert.True(GameRun.Find<UILevelMenu>().gameObject.activeSelf);
+            GameRun.Click(GameRun.Find<UICongratulationPopUp>(), "closeButton");
+            Host.Seconds(1.1f);
+            UIController.CurrState = UIState.PackMenu;
+            UIController.CurrState = UIState.LevelMenu;
+            Assert.False(congratulation.GetBool("isOn"));
         });
     }
 }

@@ -48,8 +48,8 @@ public class PlayerTests
 
         Aim(1.5f, 1.5f);
         Assert.Equal(States.Fly, ball.State);
-        // Power (2.12 - min 0.5) / (max 2.5 - min 0.5) of the profile's maxBallSpeed 4.
-        Near(new Vector2(1, 1).normalized * 2 * (1.5f * (float)System.Math.Sqrt(2) - 0.5f), ball.Body.velocity);
+        // Power (2.12 - min 0.9) / (max 2.9 - min 0.9) of the profile's maxBallSpeed 4.
+        Near(new Vector2(1, 1).normalized * 2 * (1.5f * (float)System.Math.Sqrt(2) - 0.9f), ball.Body.velocity);
         Assert.False(dots.GetComponent<MeshRenderer>().enabled || arrow.enabled);
         Assert.Empty(Host.Exceptions);
     });
@@ -58,7 +58,7 @@ public class PlayerTests
     public void AimingRules() => GameRun.Launch(() =>
     {
         var ball = Level();
-        Aim(0.3f, 0);
+        Aim(0.85f, 0);
         Assert.Equal(States.Basic, ball.State);
         Assert.Equal(Vector2.zero, ball.Body.velocity);
         Aim(10, 0);
@@ -69,8 +69,8 @@ public class PlayerTests
         ball.Body.velocity = new Vector2(0.05f, 0);
         Host.Seconds(0.6f);
         Assert.Equal(States.Basic, ball.State);
-        Aim(0, 2.5f);
-        Near(new Vector2(0.05f, 4), ball.Body.velocity);
+        Aim(0, 1f);
+        Near(new Vector2(0.05f, 0.2f), ball.Body.velocity);
 
         var input = GameRun.Find<PlayerInput>();
         SceneBuilder.Set(input, "_spriteScale", SpriteScale.Pixel);

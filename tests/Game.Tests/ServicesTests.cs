@@ -1,8 +1,8 @@
 using System;
-using System.IO;
 using System.Linq;
 using GameAnalyticsSDK;
 using SA.Android.Notifications;
+using Soomla.Store;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -119,27 +119,16 @@ public class ServicesTests
     }
 
     [Fact]
-    public void TheBannerIsShownRefreshedAndClosedWithTheMainMenu()
+    public void AfterACompletedPurchaseTheMenuShowsNoBanner()
     {
         GameRun.Launch(() =>
         {
-            var stdout = Console.Out;
-            var log = new StringWriter();
-            Console.SetOut(log);
-            try
-            {
-                GameRun.NewInstall();
-                Assert.True(AdController.BannerShown);
-                Assert.Equal("0/0", GameRun.Find<UIGameAchievmentCount>().GetComponent<Text>().text);
-                Host.Seconds(2f);
-                Assert.Contains("AdController.UpdateBanner()", log.ToString());
-                UIController.CurrState = UIState.Settings;
-                Assert.False(AdController.BannerShown);
-            }
-            finally
-            {
-                Console.SetOut(stdout);
-            }
+            GameRun.NewInstall();
+            Assert.True(AdController.BannerShown);
+            SoomlaStore.CompleteMarketPurchase("speedunlock");
+            UIController.CurrState = UIState.Settings;
+            UIController.CurrState = UIState.MainMenu;
+            Assert.False(AdController.BannerShown);
         });
     }
 

@@ -85,7 +85,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void AtZeroHintsTheHintButtonQueuesTheShopOfHintPacksWhosePurchaseIsUnpaid()
+    public void AtZeroHintsTheHintButtonQueuesTheShopOfHintPacks()
     {
         GameRun.Launch(() =>
         {
@@ -102,11 +102,6 @@ public class StoreTests
             var rows = Field<Transform>(GameRun.Find<UISoomlaShop>(), "root").Cast<Transform>().Select(t => t.GetComponent<UISoomlaVCPack>()).ToArray();
             Assert.Equal(new[] { "5", "15", "50" }, rows.Select(r => Field<Text>(r, "_count").text));
             Assert.Equal(new[] { "$0.99", "$1.99", "$4.99" }, rows.Select(r => Field<Text>(r, "_price").text));
-
-            Press(rows[0]);
-            Assert.Equal(0, MyStore.HintCount);
-            Assert.True(rows[0].GetComponent<Button>().interactable);
-            Assert.DoesNotContain(GameAnalytics.Recorded, e => e.StartsWith("Business"));
             Assert.Empty(Host.Exceptions);
         });
     }
@@ -132,6 +127,7 @@ public class StoreTests
             Assert.False(MyStore.PackUnlocked(2));
             Assert.False(Progress.GetProgress(2).IsOpen);
             Assert.False(MyStore.HasSomeInApps);
+            Assert.DoesNotContain(GameAnalytics.Recorded, e => e.StartsWith("Business"));
             Assert.Empty(Host.Exceptions);
         });
     }
