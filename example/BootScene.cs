@@ -1,13 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using MySoomlaStore;
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.UI;
 using static SceneBuilder;
 
 /// <summary>
 /// The boot scene as the host would load it: the persistent managers, the menu screens and the pop-ups, with their
-/// serialized fields set. Everything waits under the inactive root until Build activates it.
+/// serialized fields set, and every button's click wired to the click sound. Everything waits under the inactive root
+/// until Build activates it.
 /// </summary>
 public static class BootScene
 {
@@ -71,6 +74,10 @@ public static class BootScene
         Set(splash, "ys", new[] { 0f, 1f, 1f, 0f });
 
         PopUps(root);
+        foreach (var button in root.GetComponentsInChildren<Button>(true).Concat(prefabs.GetComponentsInChildren<Button>(true)))
+        {
+            UnityEventTools.AddPersistentListener(button.onClick, sounds.Click);
+        }
 
         root.SetActive(true);
         return root;
@@ -114,6 +121,7 @@ public static class BootScene
             Fill(button);
             if (id >= 2) PackBuy(Get<GameObject>(button, "lockGroup"), id);
         }
+        Add<UIOpenMore>(packMenu.gameObject, "UpcomingLevels");
         Set(Add<UICounter>(menu, "Counter"), "rect", rect);
         foreach (DirectionEnum direction in new[] { DirectionEnum.Left, DirectionEnum.Right })
         {
@@ -166,6 +174,7 @@ public static class BootScene
         var inGame = Child(menu.gameObject, "InGameMenu");
         Set(menu, "inGameMenu", inGame);
         Add<UIConditionList>(inGame, "Conditions");
+        Add<UIOpenPopUpCondition>(inGame, "OpenConditions");
         Add<UIHintInLevel>(inGame, "HintInLevel");
         Add<UISoomlaHintButton>(inGame, "HintButton");
         Add<UISoomlaHintText>(inGame, "HintText");
@@ -183,6 +192,7 @@ public static class BootScene
     static GameObject Settings(GameObject canvas)
     {
         var settings = Child(canvas, "Settings", false);
+        Child(settings, "BackButton").AddComponent<Button>().onClick.AddListener(() => UIController.CurrState = UIState.MainMenu);
         Add<UISoundSetting>(settings, "Sound");
         var language = Add<UILanguageButton>(settings, "LanguageButton");
         Set(language, "settingsWindow", settings);

@@ -36,8 +36,9 @@ public static class SceneBuilder
     }
 
     /// <summary>
-    /// Every serialized GameObject or component reference still empty gets a new child object named after the field;
-    /// serializable plain classes are made and filled the same way, as Unity's serializer makes them.
+    /// Every serialized GameObject or component reference still empty gets a new child object named after the field,
+    /// and every empty sprite a blank placeholder of that name (missing art); serializable plain classes are made and
+    /// filled the same way, as Unity's serializer makes them.
     /// </summary>
     public static void Fill(Component component)
     {
@@ -55,6 +56,10 @@ public static class SceneBuilder
                 if (field.FieldType == typeof(GameObject))
                 {
                     field.SetValue(target, Child(owner, field.Name));
+                }
+                else if (field.FieldType == typeof(Sprite))
+                {
+                    field.SetValue(target, new Sprite(field.Name));
                 }
                 else if (typeof(Component).IsAssignableFrom(field.FieldType) && !field.FieldType.IsAbstract)
                 {

@@ -105,7 +105,7 @@ public class UILevelBonusMenu : MonoBehaviour
 		{
 			var progress = Progress.GetProgress(packInfo.Id, level.Id);
 
-			if (progress.DayMode.State == ModeState.Opened)
+			if (progress.DayMode.State != ModeState.Blocked)
 			{
 				// levelButtonPrefabs is indexed by pack id, so it needs one prefab per pack id.
 				var buf = UIHelp.Create(levelButtonPrefabs[packInfo.Id], gridRoots[levelNum/levelCountForRoot]);

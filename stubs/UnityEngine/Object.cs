@@ -215,10 +215,12 @@ namespace UnityEngine
                 }
                 return list;
             }
-            if (value is Events.UnityEventBase)
+            if (value is Events.UnityEventBase unityEvent)
             {
-                // Listeners added at run time are not serialized.
-                return Activator.CreateInstance(t, true);
+                // Listeners added at run time are not serialized; those set in the scene are.
+                var copy = (Events.UnityEventBase)Activator.CreateInstance(t, true);
+                copy.persistent.AddRange(unityEvent.persistent);
+                return copy;
             }
             if (t.Assembly == Engine || t.Assembly == typeof(object).Assembly || (engine && !t.IsDefined(typeof(SerializableAttribute), false)))
             {

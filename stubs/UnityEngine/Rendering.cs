@@ -152,7 +152,10 @@ namespace UnityEngine
 
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
+        /// <summary>Stand-in only: the clip PlayOneShot was given last.</summary>
+        public AudioClip LastOneShot { get; private set; }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { LastOneShot = clip; }
     }
 
     public class Animator : Behaviour

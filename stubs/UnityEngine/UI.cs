@@ -1,6 +1,16 @@
-// Stand-in for the Unity engine API (UnityEngine.Events, UnityEngine.EventSystems, UnityEngine.UI): uGUI components that hold state and raise their events; no layout, rendering or input routing. Plain; not the real engine.
+// Stand-in for the Unity engine API (UnityEngine.Events, UnityEngine.EventSystems, UnityEngine.UI): uGUI components that hold state and raise their events; no layout, rendering or input routing. Also the editor's UnityEventTools, with which the host wires a scene's persistent listeners. Plain; not the real engine.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.Events;
+
+namespace UnityEditor.Events
+{
+    public static class UnityEventTools
+    {
+        public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call) { unityEvent.persistent.Add(call); }
+    }
+}
 
 namespace UnityEngine.Events
 {
@@ -10,6 +20,8 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEventBase
     {
+        /// <summary>Listeners set in the scene: called first, kept by RemoveAllListeners and by Instantiate.</summary>
+        internal readonly List<UnityAction> persistent = new List<UnityAction>();
     }
 
     [Serializable]
@@ -23,7 +35,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
-            foreach (UnityAction call in listeners.ToArray())
+            foreach (UnityAction call in persistent.Concat(listeners).ToArray())
             {
                 call();
             }

@@ -7,7 +7,7 @@ using static GameRun;
 public class MenuTests
 {
     [Fact]
-    public void PlayStartsTheLastOpenedLevelOnAFirstRunThenOpensThePackMenu()
+    public void PlayStartsTheLastOpenedLevelOnAFirstRunThenOpensThePackMenuAndSettingsLeadsBack()
     {
         GameRun.Launch(() =>
         {
@@ -25,6 +25,31 @@ public class MenuTests
             UIController.CurrState = UIState.MainMenu;
             GameRun.Click(main, "settingButton");
             Assert.Equal(UIState.Settings, UIController.CurrState);
+            GameRun.Find<UISoundSetting>().transform.parent.Find("BackButton").GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(UIState.MainMenu, UIController.CurrState);
+            var sounds = GameRun.Find<UISounds>();
+            Assert.Same(Field<AudioClip>(sounds, "buttonClickSound"), Field<AudioSource>(sounds, "effectSource").LastOneShot);
+            Assert.Empty(Host.Exceptions);
+        });
+    }
+
+    [Fact]
+    public void TheCongratulationAndConditionPopUpsOpenFromTheirButtons()
+    {
+        GameRun.Launch(() =>
+        {
+            GameRun.NewInstall();
+            UIController.CurrState = UIState.PackMenu;
+            GameRun.Find<UIOpenMore>().GetComponent<Button>().onClick.Invoke();
+            var congratulation = GameRun.Find<UICongratulationPopUp>();
+            Assert.True(Field<Animator>(congratulation, "animator").GetBool("isOn"));
+            GameRun.Click(congratulation, "closeButton");
+            Host.Seconds(1.1f);
+
+            GameController.Start(1, 2);
+            UIController.CurrState = UIState.GameMenu;
+            GameRun.Find<UIOpenPopUpCondition>().GetComponent<Button>().onClick.Invoke();
+            Assert.True(Field<Animator>(GameRun.Find<UIConditionPopUp>(), "animator").GetBool("isOn"));
             Assert.Empty(Host.Exceptions);
         });
     }
@@ -52,6 +77,7 @@ public class MenuTests
             Assert.True(Field<Button>(menu, "leftButton").interactable);
             var dots = Field<Image[]>(GameRun.Find<UICounter>(), "images");
             Assert.Same(Field<Sprite>(GameRun.Find<UICounter>(), "activeSprite"), dots[1].sprite);
+            Assert.Same(Field<Sprite>(GameRun.Find<UICounter>(), "passiveSprite"), dots[0].sprite);
 
             GameRun.Click(buttons[1], "playButton");
             Assert.Equal(1, GameController.CurrPackId);
@@ -66,6 +92,7 @@ public class MenuTests
         GameRun.Launch(() =>
         {
             GameRun.NewInstall();
+            Progress.SetProgress(1, 0, true, 2, false);
             GameController.SetId(1);
             UIController.CurrState = UIState.LevelMenu;
             Host.Frames(3);
@@ -76,7 +103,8 @@ public class MenuTests
             Assert.Equal(10, levels.Length);
             var first = levels.Single(b => Field<Text>(b, "_name").text == "1");
             Assert.True(first.GetComponent<Button>().interactable);
-            Assert.Equal(9, levels.Count(b => !b.GetComponent<Button>().interactable));
+            Assert.Same(Field<Sprite>(first, "starTwo"), Field<Image>(first, "starImage").sprite);
+            Assert.Equal(8, levels.Count(b => !b.GetComponent<Button>().interactable));
 
             first.GetComponent<Button>().onClick.Invoke();
             Host.Frame();
@@ -87,11 +115,12 @@ public class MenuTests
     }
 
     [Fact]
-    public void BonusMenuListsTheOpenBonusLevelsAndTheCrownsTheOthersNeed()
+    public void BonusMenuListsThePlayedAndOpenBonusLevelsAndTheCrownsTheOthersNeed()
     {
         GameRun.Launch(() =>
         {
             GameRun.NewInstall();
+            Progress.SetProgress(0, 0, true, 3, false);
             GameController.SetId(0);
             UIController.CurrState = UIState.LevelMenu;
             Host.Frames(10);

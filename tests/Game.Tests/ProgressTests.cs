@@ -35,9 +35,9 @@ public class ProgressTests
             GameRun.Boot();
             Assert.Equal(15, Progress.StarCount);
             Assert.Equal(5, Progress.MedalCount);
-            Assert.Equal("15/213", GameRun.Find<UIGameStarCount>().GetComponent<Text>().text);
-            Assert.Equal("5/46", GameRun.Find<UIGameMedalCount>().GetComponent<Text>().text);
-            Assert.Equal("8 %", GameRun.Find<UIGameProgress>().GetComponent<Text>().text);
+            Assert.Equal("15/267", GameRun.Find<UIGameStarCount>().GetComponent<Text>().text);
+            Assert.Equal("5/64", GameRun.Find<UIGameMedalCount>().GetComponent<Text>().text);
+            Assert.Equal("6 %", GameRun.Find<UIGameProgress>().GetComponent<Text>().text);
             Assert.Empty(Host.Exceptions);
         });
     }
@@ -75,6 +75,11 @@ public class ProgressTests
 
             Assert.Equal(ModeState.Opened, Progress.GetProgress(0, 9).DayMode.State);
             Assert.Equal(ModeState.Blocked, Progress.GetProgress(0, 10).DayMode.State);
+
+            for (int pack = 1; pack <= 4; pack++)
+                for (int level = 0; level < PacksInfo.GetInfo(pack).Levels.Count; level++) Progress.SetProgress(pack, level, true, 1, true);
+            Assert.Equal(64, Progress.MedalCount);
+            Assert.Equal(ModeState.Opened, Progress.GetProgress(0, 24).DayMode.State);
         });
     }
 
