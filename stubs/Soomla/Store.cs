@@ -119,8 +119,7 @@ namespace Soomla.Store
         }
 
         /// <summary>
-        /// With a virtual item: pays it when the balance suffices (otherwise only logs); with the market: starts the
-        /// purchase and the market answers "cancelled" (unpaid), giving nothing.
+        /// Starts the market purchase, and the market answers "cancelled" (unpaid), giving nothing.
         /// </summary>
         public static void BuyItem(string itemId)
         {
@@ -128,20 +127,6 @@ namespace Soomla.Store
             if (item == null)
             {
                 Debug.Log("StoreInventory: " + itemId + " can not be bought");
-                return;
-            }
-            PurchaseWithVirtualItem withItem = item.PurchaseType as PurchaseWithVirtualItem;
-            if (withItem != null)
-            {
-                if (GetItemBalance(withItem.TargetItemId) < withItem.Amount)
-                {
-                    Debug.Log("StoreInventory: insufficient funds of " + withItem.TargetItemId + " to buy " + itemId);
-                    return;
-                }
-                StoreEvents.OnItemPurchaseStarted?.Invoke(item);
-                TakeItem(withItem.TargetItemId, withItem.Amount);
-                GiveItem(itemId, 1);
-                StoreEvents.OnItemPurchased?.Invoke(item, "");
                 return;
             }
             Debug.Log("StoreInventory: market purchase of " + itemId + " not paid");

@@ -125,12 +125,6 @@ namespace Soomla.Store
 
     public class PurchaseWithVirtualItem : PurchaseType
     {
-        public PurchaseWithVirtualItem(string targetItemId, int amount)
-        {
-            TargetItemId = targetItemId;
-            Amount = amount;
-        }
-
         public string TargetItemId { get; private set; }
         public int Amount { get; private set; }
     }

@@ -8,10 +8,6 @@ namespace UnityEngine
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute
-    {
-    }
 
     public abstract class PropertyAttribute : Attribute
     {
@@ -103,12 +99,7 @@ namespace UnityEngine
     [Flags]
     public enum HideFlags
     {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSave = 4,
-        NotEditable = 8,
-        HideAndDontSave = 13
+        DontSave = 4
     }
 
     public enum SendMessageOptions
@@ -132,21 +123,14 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
         WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        WebGLPlayer = 17
+        Android = 11
     }
 
     public enum SystemLanguage
     {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
-        Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
-        Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-        Ukrainian, Vietnamese, Unknown, Hungarian = Hugarian
+        English = 10,
+        German = 15,
+        Russian = 30
     }
 }

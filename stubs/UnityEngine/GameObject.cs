@@ -204,14 +204,9 @@ namespace UnityEngine
         internal override string GetName() { return go != null ? go.name : base.GetName(); }
         internal override void SetName(string value) { if (go != null) go.name = value; else base.SetName(value); }
 
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component[] GetComponents(Type type) { return go.GetComponents(type); }
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) { return go.GetComponentInChildren(type, includeInactive); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return go.GetComponentsInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public Component GetComponentInParent(Type type) { return go.GetComponentInParent(type); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
     }
@@ -265,13 +260,9 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { Host.StopCoroutines(this, c => c.methodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Host.StopCoroutines(this, c => c.routine == routine); }
-        public void StopCoroutine(Coroutine routine) { Host.StopCoroutines(this, c => c == routine); }
         public void StopAllCoroutines() { Host.StopCoroutines(this, c => true); }
 
         /// <summary>Calls the named method after time seconds of scaled time.</summary>
         public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Invocation { target = this, method = methodName, time = Time.time + time }); }
-        public void CancelInvoke() { Host.invokes.RemoveAll(i => ReferenceEquals(i.target, this)); }
-        public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => ReferenceEquals(i.target, this) && i.method == methodName); }
     }
 }

@@ -33,7 +33,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return !IsNull(o); }
 
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && isDestroyed; }
         public override int GetHashCode() { return RuntimeHelpers.GetHashCode(this); }
@@ -42,7 +41,6 @@ namespace UnityEngine
         /// <summary>Destroyed at the end of the frame (or after t seconds of scaled time).</summary>
         public static void Destroy(Object obj, float t = 0f) { Host.QueueDestroy(obj, t); }
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false) { Host.DestroyNow(obj); }
-        public static void DestroyObject(Object obj, float t = 0f) { Host.QueueDestroy(obj, t); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -53,13 +51,8 @@ namespace UnityEngine
             }
         }
 
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, position, rotation); }
 
-        /// <summary>Live objects of the type on active game objects (no assets, nothing inactive).</summary>
-        public static Object[] FindObjectsOfType(Type type) { return Host.FindObjects(type).ToArray(); }
         public static Object FindObjectOfType(Type type) { List<Object> all = Host.FindObjects(type); return all.Count > 0 ? all[0] : null; }
         public static T[] FindObjectsOfType<T>() where T : Object { return Host.FindObjects(typeof(T)).ConvertAll(o => (T)o).ToArray(); }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }

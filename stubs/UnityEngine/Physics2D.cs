@@ -22,12 +22,9 @@ namespace UnityEngine
     {
         public Vector2 point { get; set; }
         public Vector2 normal { get; set; }
-        public float distance { get; set; }
-        public float fraction { get; set; }
         public Collider2D collider { get; set; }
         public Rigidbody2D rigidbody { get { return collider != null ? collider.GetComponentInParent<Rigidbody2D>() : null; } }
 
-        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
     public class Rigidbody2D : Component
@@ -133,9 +130,6 @@ namespace UnityEngine
         public GameObject gameObject { get; private set; }
         public Vector2 relativeVelocity { get; private set; }
         public ContactPoint2D[] contacts { get; private set; }
-        public Collider2D collider { get { return gameObject != null ? gameObject.GetComponent<Collider2D>() : null; } }
-        public Rigidbody2D rigidbody { get { return gameObject != null ? gameObject.GetComponent<Rigidbody2D>() : null; } }
-        public Transform transform { get { return gameObject != null ? gameObject.transform : null; } }
 
         /// <param name="other">The object hit (the one the receiver collided with).</param>
         public Collision2D(GameObject other, Vector2 relativeVelocity, params ContactPoint2D[] contacts)

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
@@ -61,7 +60,6 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
     }
 
@@ -111,7 +109,6 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public bool castShadows { get; set; }
         public bool receiveShadows { get; set; }
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
         public Material material { get { return materialField ?? (materialField = new Material()); } set { materialField = value; } }
         public Material sharedMaterial { get { return material; } set { material = value; } }
     }
@@ -147,7 +144,6 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public bool loop { get; set; }
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = clip != null; }
@@ -168,7 +164,6 @@ namespace UnityEngine
 
     public class AnimationState
     {
-        public string name { get; set; }
         public float speed { get; set; } = 1f;
     }
 
@@ -185,14 +180,12 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 
     public class CanvasGroup : Component
     {
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
     public class ScriptableObject : Object

@@ -22,7 +22,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return localPos; } set { localPos = value; Changed(); } }
         public Quaternion localRotation { get { return localRot; } set { localRot = value; Changed(); } }
         public Vector3 localScale { get { return localScl; } set { localScl = value; Changed(); } }
-        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -45,13 +44,11 @@ namespace UnityEngine
 
         public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
         public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
         public Transform root { get { return parentTransform != null ? parentTransform.root : this; } }
         public int childCount { get { return children.Count; } }
 
-        public Transform GetChild(int index) { return children[index]; }
         bool IsChildOf(Transform other)
         {
             for (Transform t = this; t != null; t = t.parentTransform)
@@ -133,7 +130,6 @@ namespace UnityEngine
             return new Vector3(Div(v.x, localScl.x), Div(v.y, localScl.y), Div(v.z, localScl.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
         internal void Changed()
         {

@@ -69,8 +69,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
     }
 
     [RequireComponent(typeof(RectTransform))]
@@ -103,7 +101,6 @@ namespace UnityEngine.UI
         [SerializeField] string m_Text = "";
 
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-        public int fontSize { get; set; } = 14;
         public int resizeTextMaxSize { get; set; } = 40;
     }
 
@@ -117,7 +114,6 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
-        public Image image { get; set; }
     }
 
     public class Button : Selectable
@@ -174,9 +170,6 @@ namespace UnityEngine.UI
 
         Vector2 normalized;
 
-        public RectTransform content { get; set; }
-        public bool horizontal { get; set; } = true;
-        public bool vertical { get; set; } = true;
         public Vector2 velocity { get; set; }
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
 
@@ -207,7 +200,6 @@ namespace UnityEngine.UI
         }
 
         public virtual void OnBeginDrag(PointerEventData eventData) { }
-        public virtual void OnDrag(PointerEventData eventData) { }
         public virtual void OnEndDrag(PointerEventData eventData) { velocity = Vector2.zero; }
     }
 }

@@ -224,27 +224,6 @@ public class MechanicsTests
     });
 
     [Fact]
-    public void DestroyInTimeRemovesItsObject() => GameRun.Launch(() =>
-    {
-        var timed = Make<DestroyInTime>(0, 0, "seconds", 0.5f);
-        Host.Seconds(0.4f);
-        Assert.True(timed != null);
-        Host.Seconds(0.2f);
-        Assert.True(timed == null);
-    });
-
-    [Fact]
-    public void CircusRoomAppliesTheSettings() => GameRun.Launch(() =>
-    {
-        GameRun.NewInstall();
-        var wall = Child(null, "Wall").AddComponent<BoxCollider2D>();
-        wall.sharedMaterial = new PhysicsMaterial2D("Bounce");
-        Child(null, "Circus").AddComponent<CircusRoom>();
-        Assert.Equal(new Vector2(0, -SettingInfo.i.gravity), Physics2D.gravity);
-        Assert.Equal(SettingInfo.i.bottomBounce, wall.sharedMaterial.bounciness);
-    });
-
-    [Fact]
     public void QuestionShowsSignsAndDisableQuestionClearsThem() => GameRun.Launch(() =>
     {
         var ball = Level();

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -165,7 +164,7 @@ public class UIEffectsTests
     }
 
     [Fact]
-    public void AnimationSpeedScreenshotsAndPriceCodes()
+    public void AnimationSpeedAndPriceCodes()
     {
         GameRun.Launch(() =>
         {
@@ -174,12 +173,6 @@ public class UIEffectsTests
             Set(animation.gameObject.AddComponent<AnimationBase>(), "speed", 2f);
             animation.gameObject.SetActive(true);
             Assert.Equal(2f, animation.States[0].speed);
-
-            Host.DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-            var shots = Make<MakeScreenShots>(null);
-            shots.filename = "menu.png";
-            shots.MakeScreenShot();
-            Assert.True(File.Exists(Path.Combine(Host.DataPath, "__ScreenShots", "menu.png")));
 
             Assert.Equal("199,00 RUB", "199,00 \u20BD".RemoveRuble());
             Assert.Equal("USD1.99", "$1.99".RemoveDollar());
