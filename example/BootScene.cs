@@ -264,7 +264,7 @@ public static class BootScene
     {
         var manager = Child(root, "PopUps").AddComponent<UIPopUpManager>();
         var buy = Add<UIBuyPopUp>(manager.gameObject, "Buy");
-        Set(buy, "icons", new Sprite[5]);
+        Set(buy, "icons", new[] { new Sprite(), new Sprite(), new Sprite(), new Sprite(), new Sprite() });
         Set(buy, "texts", new[] { "", "", "Blue Rocket", "Clownery", "Danger" });
         var popUps = new UIBasePopUp[]
         {
