@@ -47,11 +47,8 @@ public static class GameController
     {
         get
         {
-            int nextLevelId = 0;
-            bool nextIsDayMode = true;
-            return CurrPackId.HasValue && CurrLevelId.HasValue
-                && Progress.GetNextOpenedMode(CurrPackId.Value, CurrLevelId.Value, true, ref nextLevelId, ref nextIsDayMode)
-                && nextIsDayMode;
+            int nextLevelId;
+            return CurrPackId.HasValue && CurrLevelId.HasValue && NextOpenedDayLevel(out nextLevelId);
         }
     }
 
@@ -109,9 +106,8 @@ public static class GameController
 
     public static void NextLevel(bool force = false)
     {
-        int nextLevelId = 0;
-        bool nextIsDayMode = true;
-        if (Progress.GetNextOpenedMode(CurrPackId.Value, CurrLevelId.Value, true, ref nextLevelId, ref nextIsDayMode) && nextIsDayMode)
+        int nextLevelId;
+        if (NextOpenedDayLevel(out nextLevelId))
         {
             Leave(force);
             Start(CurrPackId.Value, nextLevelId);
@@ -167,6 +163,16 @@ public static class GameController
         CurrPackId = packId;
         CurrLevelId = levelId;
         if (ActionUpdateCurrId != null) ActionUpdateCurrId(packId, levelId);
+    }
+
+    /// <summary>
+    /// The opened level after the current one; a night mode is no next level.
+    /// </summary>
+    private static bool NextOpenedDayLevel(out int nextLevelId)
+    {
+        nextLevelId = 0;
+        bool nextIsDayMode = true;
+        return Progress.GetNextOpenedMode(CurrPackId.Value, CurrLevelId.Value, true, ref nextLevelId, ref nextIsDayMode) && nextIsDayMode;
     }
 
     private static void Leave(bool force)

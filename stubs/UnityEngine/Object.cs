@@ -51,8 +51,9 @@ namespace UnityEngine
             }
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original); }
 
+        /// <summary>Live objects of the type on active game objects (no assets, nothing inactive).</summary>
         public static Object FindObjectOfType(Type type) { List<Object> all = Host.FindObjects(type); return all.Count > 0 ? all[0] : null; }
         public static T[] FindObjectsOfType<T>() where T : Object { return Host.FindObjects(typeof(T)).ConvertAll(o => (T)o).ToArray(); }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
@@ -66,7 +67,7 @@ namespace UnityEngine
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         static readonly Assembly Engine = typeof(Object).Assembly;
 
-        public static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+        public static Object Clone(Object original)
         {
             if (original == null)
             {
@@ -89,11 +90,6 @@ namespace UnityEngine
                 }
             }
             root.name = source.name + "(Clone)";
-            if (position.HasValue)
-            {
-                root.transform.position = position.Value;
-                root.transform.rotation = rotation.Value;
-            }
             if (root.activeSelf)
             {
                 Host.Activate(root);
