@@ -144,7 +144,7 @@ public static class BootScene
     static GameObject LevelBonusMenu(GameObject canvas, GameObject levelButton)
     {
         var menu = Child(canvas, "LevelBonusMenu", false).AddComponent<UILevelBonusMenu>();
-        Set(menu, "gridRoots", new[] { Child(menu.gameObject, "Grid").AddComponent<RectTransform>() });
+        Set(menu, "gridRoots", new[] { Child(menu.gameObject, "Grid").AddComponent<RectTransform>(), Child(menu.gameObject, "Grid2").AddComponent<RectTransform>() });
         Set(menu, "levelButtonPrefabs", new[] { levelButton });
         Fill(menu);
         var panel = Child(menu.gameObject, "BonusPanel").AddComponent<UIBonusLevelPanel>();
@@ -266,12 +266,15 @@ public static class BootScene
         var buy = Add<UIBuyPopUp>(manager.gameObject, "Buy");
         Set(buy, "icons", new[] { new Sprite(), new Sprite(), new Sprite(), new Sprite(), new Sprite() });
         Set(buy, "texts", new[] { "", "", "Blue Rocket", "Clownery", "Danger" });
+        // The condition pop-up's open clip shows its goal list, which fills itself from the level when enabled.
+        var condition = Add<UIConditionPopUp>(manager.gameObject, "Condition");
+        Get<Animator>(condition, "animator").Shows["isOn"] = Add<UIConditionList>(condition.gameObject, "Conditions", false).gameObject;
         var popUps = new UIBasePopUp[]
         {
             Add<UIMessagePopUp>(manager.gameObject, "Message"),
             buy,
             Add<UIRestorePopUp>(manager.gameObject, "Restore"),
-            Add<UIConditionPopUp>(manager.gameObject, "Condition"),
+            condition,
             Add<UICongratulationPopUp>(manager.gameObject, "Congratulation"),
             Shop(manager.gameObject)
         };

@@ -154,11 +154,18 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { LastOneShot = clip; }
     }
 
+    /// <summary>Bool parameters; an object in Shows stands for a clip that keeps it active while its bool is set.</summary>
     public class Animator : Behaviour
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
-        public void SetBool(string name, bool value) { bools[name] = value; }
+        public Dictionary<string, GameObject> Shows { get; } = new Dictionary<string, GameObject>();
+
+        public void SetBool(string name, bool value)
+        {
+            bools[name] = value;
+            if (Shows.TryGetValue(name, out GameObject shown)) shown.SetActive(value);
+        }
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
     }
 

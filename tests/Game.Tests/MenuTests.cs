@@ -46,10 +46,22 @@ public class MenuTests
             GameRun.Click(congratulation, "closeButton");
             Host.Seconds(1.1f);
 
-            GameController.Start(1, 2);
+            GameController.Start(1, 1);
             UIController.CurrState = UIState.GameMenu;
             GameRun.Find<UIOpenPopUpCondition>().GetComponent<Button>().onClick.Invoke();
-            Assert.True(Field<Animator>(GameRun.Find<UIConditionPopUp>(), "animator").GetBool("isOn"));
+            var popUp = GameRun.Find<UIConditionPopUp>();
+            Assert.True(Field<Animator>(popUp, "animator").GetBool("isOn"));
+            var goals = popUp.GetComponentInChildren<UIConditionList>();
+            Assert.Equal("3", Field<Text>(Field<object>(goals, "first"), "number").text);
+            Assert.Equal(new[] { "00", "25" }, new[] { "number", "addNumber" }.Select(f => Field<Text>(Field<object>(goals, "second"), f).text));
+            Assert.True(Field<GameObject>(goals, "plus").activeSelf);
+
+            GameRun.Click(popUp, "closeButton");
+            Host.Seconds(1.1f);
+            GameController.Start(0, 0);
+            GameRun.Find<UIOpenPopUpCondition>().GetComponent<Button>().onClick.Invoke();
+            Assert.False(Field<GameObject>(Field<object>(goals, "second"), "root").activeSelf);
+            Assert.False(Field<GameObject>(goals, "plus").activeSelf);
             Assert.Empty(Host.Exceptions);
         });
     }
@@ -130,6 +142,17 @@ public class MenuTests
             Assert.False(Field<GameObject[]>(panel, "roots")[0].activeSelf);
             Assert.True(Field<GameObject[]>(panel, "roots")[1].activeSelf);
             Assert.Equal("16 crowns to unlock!", Field<Text[]>(panel, "texts")[1].text);
+
+            PacksInfo.PackInfo.Where(pack => pack.IsStarBase).ToList().ForEach(pack => pack.Levels.ForEach(level => Progress.SetProgress(pack.Id, level.Id, true, 3, true)));
+            UIController.CurrState = UIState.PackMenu;
+            UIController.CurrState = UIState.LevelMenu;
+            Host.Frames(30);
+            var buttons = Object.FindObjectsOfType<UILevelButton>();
+            Assert.Equal(25, buttons.Length);
+            buttons.Single(b => Field<Text>(b, "_name").text == "21").GetComponent<Button>().onClick.Invoke();
+            Host.Frame();
+            Assert.Equal(20, GameController.CurrLevelId);
+            Assert.Equal(UIState.GameMenu, UIController.CurrState);
             Assert.Empty(Host.Exceptions);
         });
     }
