@@ -11,7 +11,7 @@ public class AndroidPushNotification : MonoBehaviour
     [SerializeField]
     int pushNextDayTime = 18;     //время, когда произойдет отправка уведомления
 
-    Response responce = new Response("<color=blue>AndroidPushNotification.</blue>");
+    Response responce = new Response("<color=blue>AndroidPushNotification.</color>");
 
     void OnApplicationPause(bool pauseStatus)
     {
@@ -45,8 +45,11 @@ public class AndroidPushNotification : MonoBehaviour
         NewPush(Names.PushBodyEveryDay[UnityEngine.Random.Range(0, Names.PushBodyEveryDay.Length)], date);
 
         //debug
-        SA_Singleton<AndroidNotificationManager>.instance.ScheduleLocalNotification("test10sec", "message", 10);
-        SA_Singleton<AndroidNotificationManager>.instance.ScheduleLocalNotification("test20sec", "message", 20);
+        if (Debug.isDebugBuild)
+        {
+            SA_Singleton<AndroidNotificationManager>.instance.ScheduleLocalNotification("test10sec", "message", 10);
+            SA_Singleton<AndroidNotificationManager>.instance.ScheduleLocalNotification("test20sec", "message", 20);
+        }
     }
 
     public void StopPushes()

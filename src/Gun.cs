@@ -105,6 +105,7 @@ public class Gun : ToggledObjectBase
         //  через некоторое время вылетаем
         if (_maxFireTime > 0)
         {
+            CancelInvoke("Fire");
             Invoke("Fire", _maxFireTime);
         }
 
@@ -148,7 +149,10 @@ public class Gun : ToggledObjectBase
             SendAction(MechanicType.CannonPush);
 
 
-            movePoint.SetActive(false);
+            if (movePoint != null)
+            {
+                movePoint.SetActive(false);
+            }
         }
     }
 

@@ -78,6 +78,8 @@ public class Analytics : MonoBehaviour
 		GameController.StartLevelAction -= StartLevel;
 		UIController.ScreenStateAction -= LogScreen;
 		FacebookManager.FBUserAction -= FBUserHandler;
+		NotificationManager.ActionResult -= HandleNotificationResult;
+        MySoomlaStore.MyStore.ActionItemMarketPurchase -= BusinessItem;
 		MySoomlaStore.MyStore.ActionHintDelta -= HandleHint;
 	}
 

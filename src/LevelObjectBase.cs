@@ -15,9 +15,9 @@ public class LevelObjectBase : MonoBehaviour
 
     void OnCollisionEnter2D(Collision2D other)
     {
-        // Nothing plays when no listener is subscribed or clips is null.
+        // Nothing plays when no listener is subscribed or clips is null or empty.
         if (forAll || other.gameObject.tag.Equals("Player"))
-            if (PlaySound != null && clips != null)
+            if (PlaySound != null && clips != null && clips.Length > 0)
                 PlaySound(clips[UnityEngine.Random.Range(0, clips.Length)]);
     }
 }

@@ -56,6 +56,6 @@ public class MyAnalytics : MonoBehaviour
 
     static void HandleStartLevel(int packId, int levelId, bool isDayMode)
     {
-        GameAnalytics.NewProgressionEvent(GAProgressionStatus.GAProgressionStatusFail, "Pack " + packId, "Level " + levelId, "LevelStart", 0);
+        GameAnalytics.NewProgressionEvent(GAProgressionStatus.GAProgressionStatusStart, "Pack " + packId, "Level " + levelId, "LevelStart", 0);
     }
 }

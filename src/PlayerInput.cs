@@ -180,7 +180,7 @@ public class PlayerInput : SpriteBase
         {
             // Keeps the ring pinned to a screen point, following camera moves every frame.
             cameraPosition = Camera.main.ScreenToWorldPoint(
-                new Vector3(Screen.width * _yPercent, Screen.height * _xPercent, 0));
+                new Vector3(Screen.width * _xPercent, Screen.height * _yPercent, 0));
 
             cameraPosition.z = 0;
 
@@ -203,6 +203,8 @@ public class PlayerInput : SpriteBase
             {
                 if (FinishTargetingAction != null) FinishTargetingAction(0, Vector3.zero);
                 isTargeting = false;
+                percent = length = 0;
+                direction = Vector3.zero;
             }
         }
 

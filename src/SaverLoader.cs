@@ -12,7 +12,7 @@ public class SaverLoader : ISaverLoader
     {
         this.path = path;
     }
-    static Response response = new Response("<b><color=green>" + "SaverLoader" + "</color></b>." + "{0}");
+    static Response response = new Response("<b><color=green>" + "SaverLoader" + "</color></b>.");
     public bool Save<T>(T source)
     {
         SaveClass(path, source);

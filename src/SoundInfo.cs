@@ -95,8 +95,8 @@ public class SoundInfo : MonoBehaviour
 
         public static AudioClip Get(T type)
         {
-            // An entry with an empty clip list makes the index out of range.
-            if (allClips.ContainsKey(type))
+            // A type with no entry or an empty clip list gives null.
+            if (allClips.ContainsKey(type) && allClips[type].Count > 0)
                 return allClips[type][UnityEngine.Random.Range(0, allClips[type].Count)];
             else
                 return null;

@@ -88,12 +88,13 @@ public class SoundVolume
     {
         set
         {
-            // Mutes everything for this session but writes the old flags back, so a restart or
-            // unpause brings them back.
+            // Mutes everything for this session but writes the saved flags back, so a restart or
+            // unpause brings them back; a second pause keeps them as they are.
             if (value)
             {
-                bool music = MusicIsOn;
-                bool effect = EffectIsOn;
+                bool music = true, effect = true;
+                Help.LoadPlayerPref(ref music, musicOnKey);
+                Help.LoadPlayerPref(ref effect, effectOnKey);
                 MusicIsOn = false;
                 EffectIsOn = false;
                 Help.SavePlayerPref(music, musicOnKey);

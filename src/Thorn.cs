@@ -25,6 +25,15 @@ public class Thorn : MonoBehaviour
 
     [SerializeField] private ParticleSystem particles;
 
+    private Vector3 deltaPos;
+
+    void Awake()
+    {
+        // The thorn keeps this offset from the line while it moves, so it does not have to start
+        // exactly on the line. Taken once, before any push can move the thorn.
+        deltaPos = thorn.transform.position - line.StartPosition;
+    }
+
     void OnEnable()
     {
         StartCoroutine("PushCoroutine");
@@ -37,9 +46,6 @@ public class Thorn : MonoBehaviour
 
     private IEnumerator PushCoroutine()
     {
-        // The thorn keeps this offset from the line while it moves, so it does not have to start
-        // exactly on the line.
-        Vector3 deltaPos = thorn.transform.position - line.StartPosition;
         float value = 0;
 
         while (true)

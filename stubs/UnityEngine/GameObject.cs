@@ -264,5 +264,6 @@ namespace UnityEngine
 
         /// <summary>Calls the named method after time seconds of scaled time.</summary>
         public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Invocation { target = this, method = methodName, time = Time.time + time }); }
+        public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => ReferenceEquals(i.target, this) && i.method == methodName); }
     }
 }

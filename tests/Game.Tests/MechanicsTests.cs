@@ -56,6 +56,15 @@ public class MechanicsTests
         gun.SetMode(Gun.Modes.Automatic);
         Host.Seconds(0.5f);
         Assert.Equal(20, gun.transform.eulerAngles.z, 1);
+        Set(gun, "movePoint", null);
+        gun.SendMessage("OnTriggerExit2D", ball.GetComponent<Collider2D>());
+        Host.Seconds(2f);
+        Enter(gun, ball);
+        Host.Seconds(1f);
+        Assert.True(ball.Body.isKinematic);
+        Host.Seconds(2.5f);
+        Assert.False(ball.Body.isKinematic);
+        Assert.Empty(Host.Exceptions);
     });
 
     [Fact]
@@ -176,6 +185,11 @@ public class MechanicsTests
         Host.Seconds(0.3f);
         Assert.False(spike.activeSelf);
         Assert.True(Get<ParticleSystem>(thorn, "particles").isPlaying);
+        Host.Seconds(2f);
+        thorn.enabled = false;
+        thorn.enabled = true;
+        Host.Seconds(2.5f);
+        Assert.Equal(0, spike.transform.position.y, 3);
     });
 
     [Fact]

@@ -23,6 +23,7 @@ public class ServicesTests
 
             var recorded = GameAnalytics.Recorded;
             Assert.Contains("Progression:Start:01:00", recorded);
+            Assert.Contains("Progression:Start:Pack 1:Level 0:LevelStart:0", recorded);
             Assert.Contains("Progression:Complete:01:00:0", recorded);
             Assert.Contains("Progression:Complete:Pack 1:Level 0:Stars:0", recorded);
             Assert.Contains("Progression:Fail:01:00:0", recorded);
@@ -75,6 +76,9 @@ public class ServicesTests
         GameRun.Launch(() =>
         {
             GameRun.NewInstall();
+            var analytics = GameRun.Find<Analytics>();
+            UnityEngine.Object.DestroyImmediate(analytics);
+            GameRun.Find<DontDestroyOnLoad>().gameObject.AddComponent<Analytics>();
             var paths = new[]
             {
                 (MNDialogResult.YES, MNDialogResult.YES, true, GameInfo.linkToOpenRateApp, "Rate"),
@@ -94,6 +98,7 @@ public class ServicesTests
                 Assert.Equal(link == null ? new string[0] : new[] { link }, Host.OpenedUrls);
                 Assert.Equal("Design:Notification:" + result, GameAnalytics.Recorded.Last());
             }
+            Assert.Equal(4, GameAnalytics.Recorded.Count(e => e.StartsWith("Design:Notification:")));
             NotificationManager.ShowRatePopUp();
             Assert.Null(MNPopUps.Open);
         });
@@ -108,6 +113,7 @@ public class ServicesTests
             var manager = AndroidNotificationManager.instance;
             Host.ApplicationPause(true);
             var reminders = manager.Scheduled.Where(n => Names.PushBodyEveryDay.Contains(n.Title)).ToList();
+            Assert.Equal(reminders, manager.Scheduled);
             var fire = DateTime.Now.AddSeconds(Assert.Single(reminders).Seconds);
             Assert.Equal(DateTime.Today.AddDays(1).AddHours(18), fire, TimeSpan.FromSeconds(5));
 
