@@ -24,8 +24,8 @@ public class ColorAnimatedGroupBase: MonoBehaviour
     protected void Set(float value)
     {
         group.alpha = GetAlpha(value);
-        // Below minForHiding the group stops taking input.
-        group.interactable = group.alpha > minForHiding;
+        // With hideIfInvisible, below minForHiding the group stops taking input.
+        group.interactable = !hideIfInvisible || group.alpha > minForHiding;
     }
 
     float GetAlpha(float value)

@@ -84,15 +84,20 @@ public class FixedScrollRect : ScrollRect
         if (horizontal < HorizontalSteps)
         {
             CurrHorizontalStep = horizontal;
-            // Snaps at once by using a step of 1. With a single step this divides by zero, giving
-            // NaN.
-            SetHorizontalPosition(CurrHorizontalStep / (HorizontalSteps - 1f), 1f);
+            // Snaps at once by using a step of 1. A single step has no other position, so it stays.
+            if (HorizontalSteps > 1)
+            {
+                SetHorizontalPosition(CurrHorizontalStep / (HorizontalSteps - 1f), 1f);
+            }
         }
 
         if (vertical < VerticalSteps)
         {
             CurrVerticalStep = vertical;
-            SetVerticalPosition(CurrVerticalStep / (VerticalSteps - 1f), 1f);
+            if (VerticalSteps > 1)
+            {
+                SetVerticalPosition(CurrVerticalStep / (VerticalSteps - 1f), 1f);
+            }
         }
     }
 
@@ -197,7 +202,7 @@ public class FixedScrollRect : ScrollRect
             for (int i = 0; i < VerticalSteps; i++)
             {
                 float nextStep = i / (VerticalSteps - 1f);
-                if (Mathf.Abs(nextStep - verticalNormalizedPosition) < radius)
+                if (Mathf.Abs(nextStep - Mathf.Clamp01(verticalNormalizedPosition)) <= radius)
                 {
                     value = i / (VerticalSteps - 1f);
                     CurrVerticalStep = i;

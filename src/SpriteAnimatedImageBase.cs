@@ -57,19 +57,17 @@ public class SpriteAnimatedImageBase : MonoBehaviour
     {
         num = (int)(value / deltaSize);
 
-        // The second division by deltaSize scales the fraction by the number of segments, so diff
-        // only stays within 0..1 when there are two sprites.
-        float diff = (value / deltaSize - num) / deltaSize;
+        // The fraction of the way through the current segment, 0..1.
+        float diff = value / deltaSize - num;
 
         Vector2 first = num % 2 == 0 ? new Vector2(1, 0) : new Vector2(0, 1);
         Vector2 second = num % 2 == 0 ? new Vector2(0, 1) : new Vector2(1, 0);
 
         Vector2 delta = Vector2.Lerp(first, second, diff);
 
-        // Color alpha runs from 0 to 1, so multiplying by 255 turns any non-zero fade into full
-        // opacity.
-        color1.a = delta.x * 255;
-        color2.a = delta.y * 255;
+        // Color alpha runs from 0 to 1.
+        color1.a = delta.x;
+        color2.a = delta.y;
 
         image1.color = color1;
         image2.color = color2;

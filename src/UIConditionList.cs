@@ -59,8 +59,8 @@ public class UIConditionList : MonoBehaviour {
     }
 
     /// <summary>
-    /// A null info hides the element's root. Otherwise every optional field that is assigned gets
-    /// filled from the condition's description.
+    /// A null info, or one with no description, hides the element's root. Otherwise every optional
+    /// field that is assigned gets filled from the condition's description.
     /// </summary>
     void Set(ConditionInfo info, UIConditionElement element) {
 
@@ -69,6 +69,8 @@ public class UIConditionList : MonoBehaviour {
 
             if (description == null) {
                 Debug.LogWarning(string.Format("UIConditionList.Set(info({0},{1}), ) no description ", info.Type, info.Value));
+                Set(null, element);
+                return;
             }
             if (element.description != null) {
                 element.description.text = description.Description(info.Value);

@@ -21,7 +21,7 @@ public class UICounter : MonoBehaviour {
         // The inspector array is replaced, so the number of dots always equals HorizontalSteps.
         images = new Image[rect.HorizontalSteps];
         for (int i = 0; i < rect.HorizontalSteps; i++) {
-            GameObject go = (GameObject)GameObject.Instantiate(new GameObject());
+            GameObject go = new GameObject();
             Image im = go.AddComponent<Image>();
 
             go.transform.SetParent(gameObject.transform, false);

@@ -10,12 +10,9 @@ public class UIHidingObjects : MonoBehaviour
     {
         if (toggle != null)
         {
-            toggle.onValueChanged.AddListener((value) =>
-            {
-                // A checked toggle means the objects are hidden, so visibility is set to the
-                // inverse.
-                PressToggle(toggle.isOn);
-            });
+            // A checked toggle means the objects are hidden, so visibility is set to the
+            // inverse.
+            toggle.onValueChanged.AddListener(PressToggle);
         }
     }
 
@@ -23,10 +20,7 @@ public class UIHidingObjects : MonoBehaviour
     {
         if (toggle != null)
         {
-            toggle.onValueChanged.RemoveListener((value) =>
-            {
-                PressToggle(value);
-            });
+            toggle.onValueChanged.RemoveListener(PressToggle);
         }
     }
 

@@ -84,9 +84,14 @@ public class UIPackMenu : MonoBehaviour
 
 	void Awake()
 	{
-		// Subscribed in Awake and never removed, so pack changes still move the pager while this
-		// menu is hidden.
+		// Subscribed in Awake and removed at destroy, so pack changes still move the pager while
+		// this menu is hidden.
 		GameController.ActionUpdateCurrId += HandleUpdateCurrId;
+	}
+
+	void OnDestroy()
+	{
+		GameController.ActionUpdateCurrId -= HandleUpdateCurrId;
 	}
 
 	void HandleUpdateCurrId (int? arg1, int? arg2)

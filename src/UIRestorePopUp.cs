@@ -31,8 +31,11 @@ public class UIRestorePopUp : UIBasePopUp
                         icon.sprite = info.Icon;
                     }
 
-                    // If no item info is found, info is null here.
-                    text.text = info.Name;
+                    // If no item info is found, the name is left as it is.
+                    if (info != null)
+                    {
+                        text.text = info.Name;
+                    }
                 }
             }
 

@@ -69,7 +69,7 @@ public class UITraining : MonoBehaviour
 
     /// <summary>
     /// A level change cancels any running animation and loads that level's sprites; none hides the
-    /// overlay.
+    /// overlay and brings back the in-game menu.
     /// </summary>
     void HandleUpdateCurrId(int? arg1, int? arg2)
     {
@@ -91,6 +91,7 @@ public class UITraining : MonoBehaviour
         else
         {
             group.alpha = 0;
+            inGameMenu.SetActive(true);
         }
     }
 

@@ -52,8 +52,8 @@ public class UIWinLevel : MonoBehaviour
 
     void HandleSetProgress()
     {
-        // No null check here, unlike the listener setup.
-        nextButton.interactable =  GameController.HaveNextLevel;
+        if (nextButton != null)
+            nextButton.interactable =  GameController.HaveNextLevel;
     }
 
     void OnDisable ()

@@ -38,6 +38,11 @@ namespace MySoomlaStore
             }
         }
 
+        /// <summary>
+        /// Set while a purchase of a pack has Started, so no other event unlocks the buttons.
+        /// </summary>
+        static bool purchaseStarted;
+
         internal VirtualCurrencyPack Pack
         {
             get { return _pack; }
@@ -105,7 +110,11 @@ namespace MySoomlaStore
         {
             // All pack buttons stay locked while a purchase of this pack has Started. Any other
             // state restores them only if the store is interactable.
-            if (item == Pack) Interactable = state != ItemMarketPurchaseState.Started && MyStore.Interactable;
+            if (item == Pack)
+            {
+                purchaseStarted = state == ItemMarketPurchaseState.Started;
+                Interactable = !purchaseStarted && MyStore.Interactable;
+            }
         }
 
         void UpdatePrice()
@@ -117,7 +126,7 @@ namespace MySoomlaStore
                 string info = (Pack.PurchaseType as PurchaseWithMarket).MarketItem.MarketPriceAndCurrency;
                 info = RUBConverter.RemoveRuble(info);
                 _price.text = info;
-                Interactable = true;
+                Interactable = !purchaseStarted;
             }
             else
             {

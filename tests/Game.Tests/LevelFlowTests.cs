@@ -66,12 +66,17 @@ public class LevelFlowTests
             int last = PacksInfo.GetInfo(1).Levels.Count - 1;
             GameController.Start(1, last);
             GameController.WinLevel();
-            Assert.False(Field<Button>(GameRun.Find<UIWinLevel>(), "nextButton").interactable);
+            var win = GameRun.Find<UIWinLevel>();
+            Assert.False(Field<Button>(win, "nextButton").interactable);
 
+            UIController.CurrState = UIState.GameMenu;
+            SceneBuilder.Set(win, "nextButton", null);
             GameController.Start(0, 0);
             for (int i = 0; i < 3; i++) LevelStatistic.Add(ConditionType.star);
             GameController.WinLevel();
             Assert.False(GameController.LastResult.IsMedal);
+            Assert.Equal("Level 0-1", Field<Text>(win, "packNameText").text);
+            Assert.Empty(Host.Exceptions);
         });
     }
 
@@ -214,6 +219,13 @@ public class LevelFlowTests
             var stars = GameRun.Find<UICurrLevelStarProgress>();
             Assert.True(Field<Button>(stars, "second").interactable);
             Assert.False(Field<Button>(stars, "third").interactable);
+
+            // A goal of 2 stars has no description (only the goal of all 3 has one): its slot is hidden.
+            GameController.Pause(false);
+            UIController.CurrState = UIState.LevelMenu;
+            GameController.CurrLevelInfo.DayMode.Conditions[0].Value = 2;
+            UIController.CurrState = UIState.GameMenu;
+            Assert.False(Field<GameObject>(Field<object>(goals, "first"), "root").activeSelf);
             Assert.Empty(Host.Exceptions);
         });
     }

@@ -94,6 +94,12 @@ public class MenuTests
             GameRun.Click(buttons[1], "playButton");
             Assert.Equal(1, GameController.CurrPackId);
             Assert.Equal(UIState.LevelMenu, UIController.CurrState);
+
+            var pager = Field<FixedScrollRect>(menu, "rect");
+            Object.Destroy(menu.gameObject);
+            Host.Frame();
+            GameController.SetId(3);
+            Assert.Equal(1, pager.CurrHorizontalStep);
             Assert.Empty(Host.Exceptions);
         });
     }

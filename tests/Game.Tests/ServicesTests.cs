@@ -157,4 +157,21 @@ public class ServicesTests
             Assert.Empty(Host.Exceptions);
         });
     }
+
+    [Fact]
+    public void ANextLevelWithoutTrainingAfterTheOverlayWasCutShortGivesTheInGameMenuBack()
+    {
+        GameRun.Launch(() =>
+        {
+            GameRun.NewInstall();
+            GameRun.Click(GameRun.Find<UIMainMenu>(), "playButton");
+            var inGame = Get<GameObject>(GameRun.Find<UITraining>(), "inGameMenu");
+            Assert.False(inGame.activeSelf);
+
+            GameController.WinLevel();
+            GameRun.Click(GameRun.Find<UIWinLevel>(), "nextButton");
+            Assert.Equal(1, GameController.CurrLevelId);
+            Assert.True(inGame.activeSelf);
+        });
+    }
 }

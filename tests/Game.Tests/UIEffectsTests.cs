@@ -78,9 +78,13 @@ public class UIEffectsTests
 
             var sprites = Make<SpriteAnimatedImageBase>(null, "sprites", new Sprite[2]);
             Func<float> first = () => Get<Image>(sprites, "image1").color.a;
-            Assert.Equal(255f, first());
+            Assert.Equal(1f, first());
             Get<ScrollRect>(sprites, "rect").horizontalNormalizedPosition = 1f;
-            Assert.Equal((0f, 255f), (first(), Get<Image>(sprites, "image2").color.a));
+            Assert.Equal((0f, 1f), (first(), Get<Image>(sprites, "image2").color.a));
+
+            var three = Make<SpriteAnimatedImageBase>(null, "sprites", new Sprite[3]);
+            Get<ScrollRect>(three, "rect").horizontalNormalizedPosition = 0.25f;
+            Assert.Equal((0.5f, 0.5f), (Get<Image>(three, "image1").color.a, Get<Image>(three, "image2").color.a));
         });
     }
 
