@@ -526,6 +526,7 @@ namespace MySoomlaStore
             StoreEvents.OnGoodUpgrade += OnGoodUpgrade;
             StoreEvents.OnItemPurchased += OnItemPurchased;
             StoreEvents.OnItemPurchaseStarted += OnItemPurchaseStarted;
+            StoreEvents.OnMarketItemsRefreshFailed += OnMarketItemsRefreshFailed;
             StoreEvents.OnMarketItemsRefreshFinished += OnMarketItemsRefreshFinished;
             StoreEvents.OnMarketItemsRefreshStarted += OnMarketItemsRefreshStarted;
             StoreEvents.OnMarketPurchase += OnMarketPurchase;
@@ -548,6 +549,7 @@ namespace MySoomlaStore
             StoreEvents.OnGoodUpgrade -= OnGoodUpgrade;
             StoreEvents.OnItemPurchased -= OnItemPurchased;
             StoreEvents.OnItemPurchaseStarted -= OnItemPurchaseStarted;
+            StoreEvents.OnMarketItemsRefreshFailed -= OnMarketItemsRefreshFailed;
             StoreEvents.OnMarketItemsRefreshFinished -= OnMarketItemsRefreshFinished;
             StoreEvents.OnMarketItemsRefreshStarted -= OnMarketItemsRefreshStarted;
             StoreEvents.OnMarketPurchase -= OnMarketPurchase;

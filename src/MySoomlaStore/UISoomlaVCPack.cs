@@ -39,7 +39,8 @@ namespace MySoomlaStore
         }
 
         /// <summary>
-        /// Set while a purchase of a pack has Started, so no other event unlocks the buttons.
+        /// Set while a purchase of a pack has Started and the shop is open, so no other event
+        /// unlocks the buttons.
         /// </summary>
         static bool purchaseStarted;
 
@@ -84,6 +85,8 @@ namespace MySoomlaStore
         {
             base.OnDisable();
             if (list.Contains(this)) list.Remove(this);
+            // A closed shop hears no end of the purchase, so its lock goes with the last button.
+            if (list.Count == 0) purchaseStarted = false;
 
             MyStore.ActionBiilingState -= HandlerBillingState;
             MyStore.ActionInited -= HandlerInited;

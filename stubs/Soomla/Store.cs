@@ -174,13 +174,14 @@ namespace Soomla.Store
     }
 
     /// <summary>
-    /// Store events (delegate fields, added to with +=). Equip, upgrade, refund, restore and billing-not-supported
-    /// are never raised here.
+    /// Store events (delegate fields, added to with +=). Equip, upgrade, refund, restore, refresh-failed and
+    /// billing-not-supported are never raised here.
     /// </summary>
     public static class StoreEvents
     {
         public static Action OnBillingNotSupported;
         public static Action OnBillingSupported;
+        public static Action OnMarketItemsRefreshFailed;
         public static Action OnMarketItemsRefreshStarted;
         public static Action OnRestoreTransactionsStarted;
         public static Action OnSoomlaStoreInitialized;
