@@ -65,7 +65,7 @@ public class CatmullRom
 
     /// <summary>
     /// Samples the segment after index in steps of 1/sliceCount. sliceCount 0 gives an infinite
-    /// step and only the t=0 point. Float accumulation may drop t=1.
+    /// step and only the t=0 point. Half a step of slack keeps t=1 despite float accumulation.
     /// </summary>
     public static List<Vector2> Subdivide<T>(IList<T> points, ToVector2<T> convertor, int index, int sliceCount, bool loop)
     {
@@ -76,7 +76,7 @@ public class CatmullRom
             float percentComplete = 1f / sliceCount; //percentComplete is the amount of points wanted on the line (0 is 0%, 1 is 100%)
             Vector2[] points4 = DetermineInterpolatePoints<T>(points, convertor, index, loop);
 
-            for (float i = 0; i <= 1; i += percentComplete)
+            for (float i = 0; i < 1 + percentComplete / 2; i += percentComplete)
             {
                 result.Add(Subdivide(points4[0], points4[1], points4[2], points4[3], i));
             }

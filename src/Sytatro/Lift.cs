@@ -15,9 +15,10 @@ namespace Sytatro
         void OnCollisionEnter2D(Collision2D collision)
         {
             Player player = Player.Instance;
-            // This offset is measured before the check but only kept if the player is on top.
+            // This offset is measured before the check but only kept if it is the player that
+            // touched and it is on top.
             Vector3 playerDisplace = this.CachedTransform.position - player.CachedTransform.position;
-            if(PlayerAboveTheRail(player))
+            if(collision.gameObject == player.gameObject && PlayerAboveTheRail(player))
             {
                 
                 _inCollision = true;

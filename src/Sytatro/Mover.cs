@@ -47,8 +47,8 @@ namespace Sytatro
             float result = 0f;
             for (int i = 0; i < _curvePoints.Count; i++)
             {
-                // Each point adds its wait and its travel time to the next point. Times of (1+2)
-                // and (0+3) give a loop of 6 seconds.
+                // Each point adds its wait and its reach time, the travel time to it from the point
+                // before. Times of (1+2) and (0+3) give a loop of 6 seconds.
                 result += _curvePoints[i].ReachTime + _curvePoints[i].WaitTime;
             }
 
@@ -130,9 +130,9 @@ namespace Sytatro
                     index < _curvePoints.Count;
                     index++)
                 {
-                    // First the wait at this point, then the travel time to the next one. With a
-                    // loop of (1+2),(0+3), time 2 waits at 0 for 1 second and then is 1 second
-                    // into the segment toward point 1.
+                    // First the wait at this point, then the travel time to the next one, which is
+                    // the next point's reach time. With a loop of (1+2),(0+3), time 2 waits at 0
+                    // for 1 second and then is 1 second into the segment toward point 1.
                     if (time < _curvePoints[index].WaitTime)
                     {
                         // на вэйте

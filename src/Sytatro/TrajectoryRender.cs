@@ -344,7 +344,7 @@ namespace Sytatro
 
 				// This is an overlap test at the current position with zero direction, so the hit
 				// is checked before moving, and the stored point is the position after the step.
-				ray = Physics2D.CircleCast(position, radius, Vector2.zero, layerMask);
+				ray = Physics2D.CircleCast(position, radius, Vector2.zero, float.PositiveInfinity, layerMask);
 				
 				success = ray.collider != null && ray.rigidbody != Player.Instance.Body;
 				if (success && Player.Instance.IsSticked && Player.Instance.CurrentSticker != null)
@@ -488,6 +488,12 @@ namespace Sytatro
 			}
 
 			return mesh;
+		}
+
+		private void OnDestroy()
+		{
+			Utils.DestroyObject(_meshes[0]);
+			Utils.DestroyObject(_meshes[1]);
 		}
 	}
 }

@@ -118,6 +118,7 @@ public class MechanicsTests
         var lift = Make<Lift>(0, -1);
         Hit(Make<Lift>(0, 1), ball);
         Hit(lift, ball);
+        Hit(Make<Lift>(5, -3), lift);
         lift.transform.position = new Vector3(2, -1, 0);
         Host.Frame();
         Assert.Equal(new Vector3(2, 0, 0), ball.transform.position);

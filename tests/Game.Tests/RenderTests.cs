@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Sytatro.Render;
 using UnityEngine;
 using Xunit;
@@ -48,6 +49,32 @@ public class RenderTests
             b.SpriteName = "a";
             Host.Frame();
             Assert.Equal(new Vector2(0.5f, 0.5f), filter.mesh.uv[7]);
+
+            // Vertices in the buffers of a material: a sprite leaves its old buffer, a destroyed one goes, a new one joins.
+            System.Func<string, int> verts = n => Object.FindObjectsOfType<PackedRenderBuffer>()
+                .Where(x => x.name == "Render_" + n).Sum(x => x.GetComponent<MeshFilter>().mesh.vertexCount);
+            var other = new Atlas();
+            SceneBuilder.Set(other, "_material", new Material { name = "other" });
+            SceneBuilder.Set(other, "_sprites", SceneBuilder.Get<List<AtlasSpriteInfo>>(atlas, "_sprites"));
+            b.Atlas = other;
+            Host.Frame();
+            Assert.Equal(4, verts("atlas"));
+            Assert.Equal(4, verts("other"));
+            b.Atlas = null;
+            Host.Frame();
+            Assert.Equal(0, verts("other"));
+            Object.Destroy(root.transform.Find("a").gameObject);
+            Host.Frames(2);
+            Assert.Equal(0, verts("atlas"));
+            var c = SceneBuilder.Add<PackedSprite>(root, "c");
+            c.Atlas = atlas;
+            c.SpriteName = "b";
+            Host.Frame();
+            Assert.Equal(4, verts("atlas"));
+            root.GetComponent<PackedRender>().enabled = false;
+            root.GetComponent<PackedRender>().enabled = true;
+            Host.Frames(2);
+            Assert.Equal(4, verts("atlas"));
             Assert.Empty(Host.Exceptions);
         });
     }

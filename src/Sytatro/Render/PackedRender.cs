@@ -19,14 +19,14 @@ namespace Sytatro.Render
 		}
 
 		/// <summary>
-		/// withResort rebuilds the element list and forgets the buffer list, so elements added or
-		/// removed since Awake are picked up.
+		/// withResort rebuilds the element list and releases the buffers, so elements added or
+		/// removed since Awake are picked up and all are drawn again.
 		/// </summary>
 		void RedrawElements (bool withResort) {
 			// prepare
 			if (withResort) {
 				PreapreWidgetList();
-				_buffers.Clear();
+				OnDisable();
 			}
 			
 			// A buffer is restarted at most once per redraw; restarting it twice would wipe
@@ -80,7 +80,9 @@ namespace Sytatro.Render
 		}
 
 		void LateUpdate () {
-			RedrawElements (false);
+			// The list is built again once an element was destroyed or one was added under this
+			// object.
+			RedrawElements (_elements.Exists(x => x == null) || _elements.Count != GetComponentsInChildren<PackedRenderElementBase>(true).Length);
 		}
 
 		PackedRenderBuffer GetBuffer (Material material) {
@@ -109,7 +111,7 @@ namespace Sytatro.Render
 
 		/// <summary>
 		/// Buffers live on their own GameObjects, so they are destroyed here rather than with this
-		/// component.
+		/// component. Every element is marked changed, so the next redraw builds them again.
 		/// </summary>
 		void OnDisable () {
 			foreach (var buffer in _buffers) {
@@ -117,6 +119,9 @@ namespace Sytatro.Render
 					Utils.DestroyObject(buffer.gameObject);
 			}
 			_buffers.Clear();
+			foreach (var item in _elements) {
+				item._isChanged = true;
+			}
 		}
 	}
 }

@@ -58,11 +58,13 @@ namespace Sytatro.Render
 
 		/// <summary>
 		/// With no atlas the sprite info is cleared but the last material is kept, so its old
-		/// buffer can still be found.
+		/// buffer can still be found. Only the first atlas sets the last material here; after
+		/// that FillBuffer sets it to the material the sprite was drawn with.
 		/// </summary>
 		void PrepareSpriteInfo () {
 			if (_atlas != null) {
-				_lastMaterial = _atlas.AtlasMaterial;
+				if (_lastMaterial == null)
+					_lastMaterial = _atlas.AtlasMaterial;
 				_spriteInfo = _atlas.GetSpriteTextureInfo(_spriteName);
 			}
 			else {
@@ -75,9 +77,9 @@ namespace Sytatro.Render
 		}
 
 		internal override Material Material {
-			// Null until an atlas has been seen once; after that it follows the atlas's current
-			// material.
-			get { return _lastMaterial == null ? null : _atlas.AtlasMaterial; }
+			// Null until an atlas has been seen once, and while there is no atlas; otherwise it
+			// follows the atlas's current material.
+			get { return _lastMaterial == null || _atlas == null ? null : _atlas.AtlasMaterial; }
 		}
 
 		internal override void FillBuffer (OptimizedList<Vector3> verts, OptimizedList<Vector2> uvs, OptimizedList<Color> colors) {
@@ -108,6 +110,7 @@ namespace Sytatro.Render
 				colors.Add (_color);
 				colors.Add (_color);
 			}
+			_lastMaterial = Material;
 			ResetChanged ();
 		}
 	}

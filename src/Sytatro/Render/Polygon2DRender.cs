@@ -8,10 +8,11 @@ namespace Sytatro.Render
 		Mesh _mesh;
 
 		/// <summary>
-		/// Builds a new mesh on every call; the indexes come in order from VertexInfo, one per
-		/// triangle corner.
+		/// Builds a new mesh on every call, destroying the one before; the indexes come in order
+		/// from VertexInfo, one per triangle corner.
 		/// </summary>
 		internal void CreateMesh (VertexInfo vertexes) {
+			Utils.DestroyObject(_mesh);
 			_mesh = new Mesh();
 			_mesh.MarkDynamic();
 			_mesh.vertices = vertexes.Vertexes;
